@@ -1,0 +1,14 @@
+namespace ChartboostSDK
+{
+	public enum CBLevelType
+	{
+		/// <summary>
+		/// Numbering starts at 1, so a default zero matches none of these members.
+		/// </summary>
+		HIGHEST_LEVEL_REACHED = 1,
+		CURRENT_AREA = 2,
+		CHARACTER_LEVEL = 3,
+		OTHER_SEQUENTIAL = 4,
+		OTHER_NONSEQUENTIAL = 5
+	}
+}

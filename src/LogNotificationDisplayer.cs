@@ -1,0 +1,17 @@
+using DG.Tweening;
+using FennoVo.InGameNotificationSystem;
+using FennoVo.Utilities;
+using UnityEngine;
+
+public class LogNotificationDisplayer : NotificationDisplayer
+{
+	#region Layouting
+
+	public void MoveUpBy(float newNotificationHeight)
+	{
+		// Moves by half the new height, which suits a pivot at the vertical centre.
+		transform.DOMoveY(transform.position.y + newNotificationHeight / 2, displayerConfigs.showAnimDuration);
+	}
+
+	#endregion
+}

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace SRF
+{
+    public static class SRFileUtil
+    {
+        public static void DeleteDirectory(string path)
+        {
+            try
+            {
+                Directory.Delete(path, true);
+            }
+
+            // Some weird bug in Mono and .NET causes the Directory.Delete method to throw
+            // and IOException even when it shouldn't. Trying again works.
+            catch (IOException)
+            {
+                // Yields the rest of the time slice before the only retry; a second IOException
+                // propagates to the caller.
+                System.Threading.Thread.Sleep(0);
+                Directory.Delete(path, true);
+            }
+        }
+
+        /// <summary>
+        /// Turns long filesize to readable format
+        /// </summary>
+        /// <param name="i"></param>
+        /// <returns></returns>
+        public static string GetBytesReadable(long i)
+        {
+            // Get sign
+            string sign = (i < 0 ? "-" : "");
+            // Specify the size of input
+            double readbleNum = (i < 0 ? -i : i);
+            // Determine the suffix and readable value
+            string suffix;
+            // Thresholds are powers of two from 2^60 down to 2^10 and test i, not its absolute
+            // value, so any negative input falls to the byte branch.
+            if (i >= 0x1000000000000000) // Exabyte
+            {
+                suffix = "EB";
+                // Each shift is 10 bits short of its unit, so the divide by 1024 below keeps a
+                // fraction. Example: 3 MB is 3145728, shifted by 10 gives 3072, and 3072 / 1024 =
+                // 3.
+                readbleNum = (double)(i >> 50);
+            }
+            else if (i >= 0x4000000000000) // Petabyte
+            {
+                suffix = "PB";
+                readbleNum = (double)(i >> 40);
+            }
+            else if (i >= 0x10000000000) // Terabyte
+            {
+                suffix = "TB";
+                readbleNum = (double)(i >> 30);
+            }
+            else if (i >= 0x40000000) // Gigabyte
+            {
+                suffix = "GB";
+                readbleNum = (double)(i >> 20);
+            }
+            else if (i >= 0x100000) // Megabyte
+            {
+                suffix = "MB";
+                readbleNum = (double)(i >> 10);
+            }
+            else if (i >= 0x400) // Kilobyte
+            {
+                suffix = "KB";
+                // KB needs no shift; the divide below alone gives the fraction, so 1536 becomes
+                // 1.5 KB.
+                readbleNum = (double)i;
+            }
+            else
+            {
+                // Below 1024 bytes the whole count is printed with no fraction.
+                return i.ToString(sign + "0 B"); // Byte
+            }
+            // Divide by 1024 to get fractional value
+            readbleNum = (readbleNum / 1024);
+            // Return formatted number with suffix
+            return sign + readbleNum.ToString("0.### ") + suffix;
+        }
+    }
+}

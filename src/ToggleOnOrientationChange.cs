@@ -1,0 +1,36 @@
+using Dominoes;
+using UnityEngine;
+
+public class ToggleOnOrientationChange : MonoBehaviour
+{
+    private OrientationManager oManager;
+    [SerializeField] private bool checkOnstart;
+    [SerializeField] private Mode mode;
+
+    private enum Mode { Portrait, Landscape }
+
+    private void Start()
+    {
+        oManager = OrientationManager.Instance;
+        oManager.onOrientationChange += OnOrientationChange;
+
+        if (checkOnstart)
+        {
+            // Without checkOnstart the object keeps its scene state until the first orientation
+            // change.
+            CheckOrientatoin();
+        }
+        
+    }
+
+    private void OnOrientationChange(bool obj)
+    {
+        CheckOrientatoin();
+    }
+
+    private void CheckOrientatoin()
+    {
+        // Active only while the current orientation matches mode.
+        gameObject.SetActive(mode == Mode.Portrait ? oManager.IsPortrait : !oManager.IsPortrait);
+    }
+}
