@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dominoes.Gameplay;
 using Ellavik.Analytics;
-using Ellavik.Logging;
 using UnityEngine;
 
 /// <summary>

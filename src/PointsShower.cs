@@ -2,6 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Dominoes.Gameplay;
+using Gameplay;
 using System;
 
 public class PointsShower : MonoBehaviour

@@ -1,5 +1,4 @@
 using SRDebugger.Services;
-using SRDebugger.Services.Implementation;
 using SRF;
 using SRF.Service;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FennoVo.InGameNotificationSystem;
-using FennoVo.Utilities;
 using System.Collections;
 using UnityEngine;
 

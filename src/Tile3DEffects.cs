@@ -1,5 +1,4 @@
 using Dominoes.Board;
-using Dominoes.Utills;
 using UnityEngine;
 
 /// <summary>

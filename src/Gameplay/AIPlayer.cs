@@ -125,10 +125,10 @@ namespace Gameplay
                 }
                 // In classic mode a double on an empty board is forced to win; this cannot happen
                 // here because the empty board returns earlier.
-                if (tile.x == tile.y && GameManager.Instance.GameSettings.GameMode == GameMode.classic && board.TilesOnBoard.Count == 0) { points = 20000; }
+                if (tile.x == tile.y && GameManager.Instance.GameSettings.GameMode == GameManager.GameMode.Classic && board.TilesOnBoard.Count == 0) { points = 20000; }
                 // Integer division by 20: an open-end sum of 15 gives 0 and 20 gives 1, so only
                 // sums of 20 or more count.
-                if (GameManager.Instance.GameSettings.GameMode == GameMode.classic) { points += botCoefs.mugginsPoints * (GetMugginsSumAfterPutTile(tile, availableSides) / 20); }
+                if (GameManager.Instance.GameSettings.GameMode == GameManager.GameMode.Classic) { points += botCoefs.mugginsPoints * (GetMugginsSumAfterPutTile(tile, availableSides) / 20); }
                 possiblePoints.Add(points);
             }
 

@@ -1,5 +1,4 @@
 using System;
-using Dominoes.TutorialGame;
 using Gameplay;
 using UnityEngine;
 

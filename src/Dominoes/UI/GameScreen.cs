@@ -6,7 +6,6 @@ using Ellavik.Interaction.PlayerPrefStorageSys;
 using Ellavik.Interaction.PlayerPrefStorageSys.DefaultsManagement;
 using UnityEngine;
 using UnityEngine.UI;
-using gameplay.two.player;
 using Gameplay;
 
 namespace Dominoes.UI

@@ -82,7 +82,7 @@ namespace Ellavik.Ads
             HAds.Banner.OnClicked += HandleClick;
 
             // Lets the base completion event report the display through OnDisplayed.
-            OnCompleted.AddListener(s => OnDisplayed(s));
+            OnCompleted.AddListener(s => OnDisplayed.Invoke(s));
 
             if (showOnStart) { TryShow(null); }
         }

@@ -80,7 +80,7 @@ namespace Ellavik.Ads
             beforeShowCalled = true;
             if (HAds.Interstitial.TryShow(config.PlacementID))
             {
-                OnDisplayed(HAds.Interstitial.GetAdProviderName());
+                OnDisplayed.Invoke(HAds.Interstitial.GetAdProviderName());
             }
             else { CoroutineManager.StartCoroutine(DelayedRetry()); }
         }
@@ -116,7 +116,7 @@ namespace Ellavik.Ads
             if (HAds.Interstitial.TryShow(config.PlacementID))
             {
                 awaitsDelayedFetch = false;
-                OnDisplayed(HAds.Interstitial.GetAdProviderName());
+                OnDisplayed.Invoke(HAds.Interstitial.GetAdProviderName());
             }
             else
             {

@@ -8,9 +8,9 @@ namespace Ellavik.Splash
         [SerializeField]
         private bool showSplashAd;
         /// <summary>
-        /// TimeThreshold exposes this value unchanged; its unit is not set here.
+        /// Minimum seconds between splash ads, measured from the last completed ad.
         /// </summary>
-        [SerializeField]
+        [SerializeField, Min(0)]
         private int timeThreshold;
 
         public bool ShowSplashAd

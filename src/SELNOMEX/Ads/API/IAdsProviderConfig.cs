@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SELNOMEX.Ads.Implementation;
-using SELNOMEX.RemoteConfigs.Implementation.Configs;
 
 namespace SELNOMEX.Ads.API
 {
