@@ -1,0 +1,22 @@
+namespace SELNOMEX.Ads.API
+{
+    /// <summary>
+    /// Rewarded video facade.
+    /// </summary>
+    public class HRewarded
+    {
+        private readonly IAdsService service;
+        private IRewardedAdProvider provider;
+
+        public HRewarded(IAdsService service)
+        {
+            this.service = service;
+        }
+
+        public void RegisterAdProvider(IRewardedAdProvider rewardedProvider)
+        {
+            provider = rewardedProvider;
+            service.RegisterProvider(provider);
+        }
+    }
+}

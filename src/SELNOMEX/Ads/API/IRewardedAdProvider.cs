@@ -1,0 +1,9 @@
+namespace SELNOMEX.Ads.API
+{
+    /// <summary>
+    /// Rewarded video adapter of an ad network.
+    /// </summary>
+    public interface IRewardedAdProvider : IAdProvider
+    {
+    }
+}
