@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Dominoes.Gameplay;
+using UnityEngine;
+using Tile = Dominoes.Board.Tile;
+
+namespace DominoesHost
+{
+    /// <summary>The game-specific lines of the screen print: hand, board, opponent and deck.</summary>
+    public static class GameLines
+    {
+        /// <summary>"hand: 1 [6|4]* 2 [3|1]": * marks a tile that can be played now.</summary>
+        public static string Hand(Hand hand)
+        {
+            var parts = hand.Tiles.Select((t, i) => (i + 1) + " " + Value(t) + (t.Interactable != null && t.Interactable.IsActive ? "*" : ""));
+            return "hand: " + (hand.Tiles.Count == 0 ? "(empty)" : string.Join("  ", parts));
+        }
+
+        /// <summary>The board prints as one line (with world rects on request) instead of its objects.</summary>
+        public static bool Skip(GameObject go, string pad, List<string> lines, bool rects)
+        {
+            var board = go.GetComponent<Dominoes.Board.Board>();
+            if (board == null)
+            {
+                return false;
+            }
+            if (board.TilesOnBoard.Count == 0 && !Live.Find<Hand>().Any())
+            {
+                return true;
+            }
+            var tiles = board.TilesOnBoard.Select(t => Value(t) + (rects ? Rect(t) : ""));
+            lines.Add(pad + "board: " + (board.TilesOnBoard.Count == 0 ? "(empty)" : string.Join(" ", tiles)));
+            return true;
+        }
+
+        public static void Add(List<string> lines, bool rects)
+        {
+            var game = GameManager.Instance;
+            if (game != null && game.AiPlayer != null && Live.Find<Hand>().Any())
+            {
+                lines.Add("opponent: " + game.AiPlayer.tiles.Count + " tiles");
+            }
+            foreach (var deck in Live.Find<Deck>())
+            {
+                lines.Add("deck: " + deck.Tiles.Count + " tiles");
+            }
+        }
+
+        private static string Value(Tile tile)
+        {
+            return tile.TileSides.Count < 2 ? "[?]" : $"[{tile.ValueVector.x}|{tile.ValueVector.y}]";
+        }
+
+        /// <summary>The tile's world rect from its corners: @(x,y w×h).</summary>
+        private static string Rect(Tile tile)
+        {
+            var corners = new Vector3[4];
+            ((RectTransform)tile.transform).GetWorldCorners(corners);
+            float xMin = corners.Min(c => c.x), xMax = corners.Max(c => c.x);
+            float yMin = corners.Min(c => c.y), yMax = corners.Max(c => c.y);
+            return string.Format(CultureInfo.InvariantCulture, "@({0:0},{1:0} {2:0}x{3:0})", xMin, yMin, xMax - xMin, yMax - yMin);
+        }
+    }
+}
