@@ -17,7 +17,7 @@ namespace DominoesHost.Scenes
     /// (main screen, create-game popup, game screen) and the game objects. A skeleton so far: later
     /// work completes the game screen, the popups and the prefabs.
     /// </summary>
-    public static class GameplayScene
+    public static partial class GameplayScene
     {
         public const string Name = "Gameplay";
 
@@ -62,7 +62,15 @@ namespace DominoesHost.Scenes
             manager.hand = hand;
             managerObject.AddComponent<Mechanics>();
 
+            BuildGame(canvas, managerObject);
+            BuildAds(canvas);
+            BuildSettings(canvas);
         }
+
+        // Each area adds its part of the scene in its own file, GameplayScene.<Area>.cs.
+        static partial void BuildGame(Transform canvas, GameObject manager);
+        static partial void BuildAds(Transform canvas);
+        static partial void BuildSettings(Transform canvas);
 
         /// <summary>Main menu: play, settings (language, personalised ads), rate and more-games links.</summary>
         private static void MainScreenObject(Transform canvas, GameObject createGamePopup)

@@ -16,7 +16,7 @@ namespace DominoesHost.Scenes
     /// The first scene: splash canvas (SplashScreen with its consent window, update popup and splash
     /// ad), ConfigLoader whose OnLoadingEnded starts the splash, an EventSystem and the quit handler.
     /// </summary>
-    public static class SplashScene
+    public static partial class SplashScene
     {
         public const string Name = "Splash";
 
