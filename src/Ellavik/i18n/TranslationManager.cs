@@ -48,12 +48,13 @@ namespace Ellavik.i18n
 		}
 
 		/// <summary>
-		/// The key itself when the table has no text for it.
+		/// The English text when the current language has none, the key itself when neither has.
 		/// </summary>
 		public static string GetText(string key)
 		{
-			string text = Table == null ? null : Table.GetText(key, CurrentLanguage);
-			return text ?? key;
+			if (Table == null)
+				return key;
+			return Table.GetText(key, CurrentLanguage) ?? Table.GetText(key, DEFAULT_LANGUAGE) ?? key;
 		}
 	}
 }
