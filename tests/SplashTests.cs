@@ -108,6 +108,7 @@ namespace Dominoes.Tests
             var dropdown = Named("Language").GetComponent<Dropdown>();
             dropdown.value = 1;
             Assert.Equal("de-de", TranslationManager.CurrentLanguage);
+            Assert.Equal("Ziehen", DominoesHost.Scenes.Build.Str("mode_draw").Data);
             dropdown.value = 0;
             Assert.Equal("en-us", TranslationManager.CurrentLanguage);
         }
