@@ -65,12 +65,14 @@ namespace DominoesHost.Scenes
             BuildGame(canvas, managerObject);
             BuildAds(canvas);
             BuildSettings(canvas);
+            BuildAnalytics(canvas);
         }
 
         // Each area adds its part of the scene in its own file, GameplayScene.<Area>.cs.
         static partial void BuildGame(Transform canvas, GameObject manager);
         static partial void BuildAds(Transform canvas);
         static partial void BuildSettings(Transform canvas);
+        static partial void BuildAnalytics(Transform canvas);
 
         /// <summary>Main menu: play, settings (language, personalised ads), rate and more-games links.</summary>
         private static void MainScreenObject(Transform canvas, GameObject createGamePopup)

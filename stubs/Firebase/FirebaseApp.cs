@@ -32,15 +32,17 @@ namespace Firebase
 			}
 		}
 
-		/// <summary>Completes on a thread-pool thread, as the check runs off the main thread.</summary>
+		/// <summary>Does the check at the call and gives back a completed task (so the host's frames see the result at once).</summary>
 		public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
 		{
-			return Task.Run(() =>
+			var task = new Task<DependencyStatus>(() =>
 			{
 				DependencyStatus status = DependencyCheckResult;
 				Console.WriteLine($"[Firebase] dependency check: {status}");
 				return status;
 			});
+			task.RunSynchronously();
+			return task;
 		}
 	}
 }

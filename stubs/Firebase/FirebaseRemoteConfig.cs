@@ -32,10 +32,10 @@ namespace Firebase.RemoteConfig
 
 		private FirebaseRemoteConfig() { }
 
-		/// <summary>Reads the values file on a thread-pool thread. A missing or bad file fails the task.</summary>
+		/// <summary>Reads the values file at the call and gives back a completed task. A missing or bad file fails the task.</summary>
 		public Task FetchAsync(TimeSpan cacheExpiration)
 		{
-			return Task.Run(() =>
+			return Done(new Task(() =>
 			{
 				lock (gate) LastCacheExpiration = cacheExpiration;
 
@@ -59,13 +59,13 @@ namespace Firebase.RemoteConfig
 				Console.WriteLine($"[Firebase] remote config fetched {values.Count} values (cache expiration {cacheExpiration.TotalSeconds}s) from " +
 				                  (string.IsNullOrEmpty(file) ? "no file" : file) +
 				                  (values.Count > 0 ? ": " + string.Join(", ", values.Keys) : ""));
-			});
+			}));
 		}
 
 		/// <summary>Makes the last fetched values the active ones; false when nothing new was fetched.</summary>
 		public Task<bool> ActivateAsync()
 		{
-			return Task.Run(() =>
+			return Done(new Task<bool>(() =>
 			{
 				lock (gate)
 				{
@@ -75,7 +75,13 @@ namespace Firebase.RemoteConfig
 					Console.WriteLine($"[Firebase] remote config activated {active.Count} values");
 					return true;
 				}
-			});
+			}));
+		}
+
+		private static T Done<T>(T task) where T : Task
+		{
+			task.RunSynchronously();
+			return task;
 		}
 
 		public IDictionary<string, ConfigValue> AllValues

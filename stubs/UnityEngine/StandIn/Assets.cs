@@ -132,7 +132,7 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>Sets the serialized fields named by the JSON object's keys (public fields/properties for engine structs).</summary>
-        private static void Populate(object target, JsonElement obj, int depth)
+        internal static void Populate(object target, JsonElement obj, int depth)
         {
             var type = target.GetType();
             foreach (var p in obj.EnumerateObject())

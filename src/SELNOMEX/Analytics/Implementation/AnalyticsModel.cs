@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SELNOMEX.Analytics.API;
+using UnityEngine;
 
 namespace SELNOMEX.Analytics.Implementation
 {
@@ -41,7 +42,10 @@ namespace SELNOMEX.Analytics.Implementation
         public void SetConsent(bool consentStatus, string[] serviceNames)
         {
             foreach (var service in GetServices(serviceNames))
+            {
+                Debug.Log($"[HAnalytics] consent {consentStatus} to {service.Name}");
                 service.SetConsent(consentStatus);
+            }
         }
 
         private IEnumerable<IAnalyticsService> GetServices(string[] serviceNames)

@@ -32,7 +32,7 @@ namespace SELNOMEX.InitFirebase.Implementation
 				bool available = task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion &&
 				                 task.Result == DependencyStatus.Available;
 				watcher.Complete(() => Finish(available));
-			});
+			}, System.Threading.Tasks.TaskContinuationOptions.ExecuteSynchronously);
 		}
 
 		private void Finish(bool available)
