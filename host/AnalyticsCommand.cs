@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using DominoesHost.Scenes;
 using SELNOMEX.Analytics.API;
+using UnityEngine;
 
 namespace DominoesHost
 {
@@ -18,7 +20,15 @@ namespace DominoesHost
             var parameters = new Dictionary<string, object> { { "name", Name(words) } };
             foreach (var parameter in GameplayScene.AnalyticsParameters)
             {
-                parameters[parameter.Key.Key] = parameter.Value.GetAnalyticsParameterValue(parameter.Key);
+                // A provider that throws is logged (as the player logs an uncaught exception) and its parameter left out.
+                try
+                {
+                    parameters[parameter.Key.Key] = parameter.Value.GetAnalyticsParameterValue(parameter.Key);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
             Pairs(words, parameters);
             Ellavik.Analytics.Analytics.Plugin.LogUnityInducedEvent(parameters);
