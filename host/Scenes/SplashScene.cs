@@ -61,7 +61,7 @@ namespace DominoesHost.Scenes
 
             var loaderObject = Root("ConfigLoader");
             var loader = loaderObject.AddComponent<ConfigLoader>();
-            Set(loader, "remotesToLoad", new AbstractConfig[] { defaults, versioner, splashAdConfig });
+            Set(loader, "remotesToLoad", new AbstractConfig[] { defaults, versioner, splashAdConfig, Asset<Ellavik.Analytics.ComponentAnalytics.ABTestGroupProvider>("ABTestGroupProvider") });
             Listen(loader.OnLoadingEnded, screen, nameof(SplashScreen.Initialize));
 
             var quit = Root("QuitHandler");
