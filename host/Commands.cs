@@ -54,8 +54,6 @@ namespace DominoesHost
                     case "set": SetValue(Find(Arg(words, 1), false), string.Join(" ", words.Skip(2))); break;
                     case "back": Back(); break;
                     case "rotate": Rotate(); break;
-                    case "analytics": AnalyticsCommand.Log(words); break;
-                    case "sdk-event": AnalyticsCommand.LogSdk(words); break;
                     case "pause": Engine.Pause(true); break;
                     case "resume": Engine.Pause(false); break;
                     case "wait": Engine.Wait(float.Parse(Arg(words, 1), CultureInfo.InvariantCulture)); Printer.Print(); return true;

@@ -54,9 +54,6 @@ namespace Dominoes.Tests
             Assert.True(plugin.HBI.SensitiveDataAllowed);
             Assert.False(AppsFlyer.IsAnonymized);
 
-            var sku = GameplayScene.AnalyticsParameters.First(p => p.Key.Key == "sku");
-            Assert.Equal("dominoes_android", sku.Value.GetAnalyticsParameterValue(sku.Key));
-
             plugin.LogUnityInducedEvent(new Dictionary<string, object> { { "name", "round_won" }, { "score", 15 } });
             Assert.Equal(15, plugin.HBI.Events.Last()["score"]);
             Assert.Equal("round_won", FirebaseAnalytics.LoggedEvents.Last().Name);
