@@ -26,7 +26,7 @@ namespace Dominoes.Tests
     {
         public AnalyticsTests()
         {
-            Engine.Reset();
+            NewProcess.Start();
             Engine.ResourcesPath = Program.ResourcesFolder();
         }
 

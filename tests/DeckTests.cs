@@ -7,16 +7,13 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-// The stand-in engine is static: tests run one at a time, each on a fresh engine.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Dominoes.Tests
 {
     public class DeckTests : IDisposable
     {
         public DeckTests()
         {
-            Engine.Reset();
+            NewProcess.Start();
         }
 
         public void Dispose()

@@ -23,16 +23,9 @@ namespace Dominoes.Tests
 
         public void Dispose()
         {
-            Engine.Reset();
+            NewProcess.Start();
             Program.Locale = null;
             Program.VersionCode = 3;
-            // The installed version is read once per process; each test sets its own.
-            typeof(VersionValidator).GetField("currentVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            // So is the defaults asset (destroyed by the engine reset): found again on next use.
-            var find = typeof(StaticObject<DefaultsStorage>).GetMethod("Find", BindingFlags.NonPublic | BindingFlags.Static);
-            StaticObject<DefaultsStorage>.getWithCallback = find.CreateDelegate<Func<Action<DefaultsStorage>, DefaultsStorage>>();
-            StaticObject<DefaultsStorage>.get = () => StaticObject<DefaultsStorage>.getWithCallback(null);
-            DefaultsStorage.validated = false;
         }
 
         private static int Now => (int)(DateTime.Now - new DateTime(2019, 1, 1)).TotalSeconds;
@@ -40,7 +33,7 @@ namespace Dominoes.Tests
         /// <summary>Starts as the host does; prefs are set before the first frame. Consent given and a recent splash ad unless said otherwise.</summary>
         private static void Launch(bool consent = true, int skipped = 0)
         {
-            Engine.Reset();
+            NewProcess.Start();
             Program.Start(Program.ResourcesFolder(), null);
             if (consent)
             {
