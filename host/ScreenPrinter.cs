@@ -50,6 +50,7 @@ namespace DominoesHost
                 }
             }
             GameLines.Add(lines, rects);
+            AdLines.Add(lines, rects);
             return lines;
         }
 

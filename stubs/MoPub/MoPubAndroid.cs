@@ -6,8 +6,9 @@ public class MoPubAndroid : MoPubBase
 	/// <summary>When true every ad request fails on a later frame instead of loading. Env DOMINOES_ADS_FAIL=1 sets it.</summary>
 	public static bool FailLoads = Environment.GetEnvironmentVariable("DOMINOES_ADS_FAIL") == "1";
 
-	/// <summary>Seconds an ad takes to load (0: the next frame).</summary>
-	public static float LoadSeconds = 0f;
+	/// <summary>Seconds an ad takes to load (0: the next frame). Env DOMINOES_ADS_LOAD_SECONDS sets it.</summary>
+	public static float LoadSeconds = float.TryParse(Environment.GetEnvironmentVariable("DOMINOES_ADS_LOAD_SECONDS"),
+		System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s) ? s : 0f;
 
 	/// <summary>Height in dp a loaded banner reports (a standard 320x50 banner).</summary>
 	public static float BannerHeightDp = 50f;

@@ -69,8 +69,9 @@ namespace Ellavik.Ads
         private void Retry(IBannerCallbackData data)
         {
             // Hiding first also unsubscribes Retry, so one failure callback cannot trigger a
-            // second round.
+            // second round. A failed load counts like a failed show.
             Hide();
+            failCounter++;
             if (config.MaxFetchRetries > 0) { CoroutineManager.StartCoroutine(DelayedRetry()); }
             else { HAds.Banner.Show(this.config.PlacementID, currentPosition); }
         }
@@ -112,13 +113,17 @@ namespace Ellavik.Ads
             // between attempts. MaxFetchRetries must be above 0 here or the division is by zero.
             var wait = new WaitForSecondsRealtime(config.MaxWaitingTime / config.MaxFetchRetries);
 
-            // failCounter is never increased inside this loop, so the loop ends only on a
-            // successful show.
+            // Each failed show counts, and a shown banner listens again for its load failing,
+            // so the loop ends on a success or once MaxFetchRetries failures are counted.
             while (failCounter <= config.MaxFetchRetries)
             {
                 yield return wait;
+                HAds.Banner.OnFailed -= Retry;
+                HAds.Banner.OnFailed += Retry;
                 if (HAds.Banner.Show(config.PlacementID, currentPosition)) { yield break; }
+                failCounter++;
             }
+            HAds.Banner.OnFailed -= Retry;
 
             // Reports a failed result with no provider once the retries run out.
             Finalize(true, null);
