@@ -41,9 +41,17 @@ namespace DominoesHost
             {
                 lines.Add("opponent: " + game.AiPlayer.tiles.Count + " tiles");
             }
+            foreach (var revealer in Live.Find<TileRevealer>())
+            {
+                var shown = revealer.GetComponentsInChildren<Tile>().Select(Value).ToList();
+                if (shown.Count > 0)
+                {
+                    lines.Add("opponent shows: " + string.Join(" ", shown));
+                }
+            }
             foreach (var deck in Live.Find<Deck>())
             {
-                lines.Add("deck: " + deck.Tiles.Count + " tiles");
+                lines.Add("deck: " + deck.Tiles.Count + " tiles" + (DeckManager.instance != null && DeckManager.instance.IsOpened ? " (open: tap with 'deck')" : ""));
             }
         }
 

@@ -153,8 +153,6 @@ namespace DominoesHost.Scenes
             var deck = Add<Deck>(deckRect);
             Set(deck, "tileAmountInDeckText", Text(deckRect, "Count", ""));
 
-            var resume = Ui("ResumePanel", rect, false);
-            Text(resume, "Message", "Game paused");
             var tutorial = Ui("TutorialScreen", rect, false);
             Text(tutorial, "Message", "Tap a tile that fits an open end, or drag it to the end you want.");
 
@@ -166,7 +164,6 @@ namespace DominoesHost.Scenes
                 "pointsModeTemplate", Str("points_mode"),
                 "topPanel", top,
                 "boardCanvasGroup", boardGroup,
-                "resumePanel", resume.gameObject,
                 "tutorialScreen", tutorial.gameObject,
                 "forceTutorialKey", Asset<PlayerPrefKey>(Assets.ForceTutorialKey));
             return hand;

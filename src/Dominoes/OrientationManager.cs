@@ -1,11 +1,13 @@
 using System;
+using Dominoes.UI.Utils;
 using UnityEngine;
 
 namespace Dominoes
 {
     /// <summary>
-    /// Tells listeners when the screen turns between portrait and landscape. The event fires only
-    /// on a real change, so portrait and landscape events alternate.
+    /// Tells listeners when the screen turns between portrait and landscape, as ScreenManager
+    /// tracks it. The event fires only on a real change, so portrait and landscape events
+    /// alternate.
     /// </summary>
     public class OrientationManager : MonoBehaviour
     {
@@ -21,24 +23,25 @@ namespace Dominoes
         private void Awake()
         {
             Instance = this;
-            IsPortrait = IsScreenPortrait();
+            IsPortrait = ScreenManager.currentOrientation != ScreenManager.Orientation.LANDSCAPE;
+            ScreenManager.OnOrientationChanged += OnScreenOrientationChanged;
         }
 
-        private void Update()
+        private void OnDestroy()
         {
-            bool isPortrait = IsScreenPortrait();
+            ScreenManager.OnOrientationChanged -= OnScreenOrientationChanged;
+        }
+
+        /// <summary>
+        /// ScreenManager reports on every update, also when nothing turned; only changes pass.
+        /// </summary>
+        private void OnScreenOrientationChanged(ScreenManager.Orientation orientation)
+        {
+            bool isPortrait = orientation != ScreenManager.Orientation.LANDSCAPE;
             if (isPortrait == IsPortrait)
                 return;
             IsPortrait = isPortrait;
             onOrientationChange?.Invoke(isPortrait);
-        }
-
-        /// <summary>
-        /// A square screen counts as portrait.
-        /// </summary>
-        private static bool IsScreenPortrait()
-        {
-            return Screen.height >= Screen.width;
         }
     }
 }
