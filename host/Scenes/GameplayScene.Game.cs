@@ -46,7 +46,7 @@ namespace DominoesHost.Scenes
             var aiPoints = (RectTransform)((Text)Get(ai, "pointsText")).transform;
 
             var flying = Add<FlyingPointsManager>(Ui("FlyingPoints", screenRect));
-            var roundScore = Ui("RoundScore", flying.transform, true, new Vector2(300, 120));
+            var roundScore = Ui("RoundScorePanel", flying.transform, true, new Vector2(300, 120));
             Set(flying,
                 "flyingPointPrefab", Resources.Load<FlyingPoint>(Prefabs.FlyingPoint),
                 "aiPointsRect", aiPoints, "humanPointsRect", humanPoints,
@@ -60,7 +60,7 @@ namespace DominoesHost.Scenes
             var revealer = Add<TileRevealer>(revealerRect);
             Set(revealer, "tilesParent", aiHand, "flyingPointsManager", flying, "openedSizeDeltaY", revealerRect.sizeDelta.y, "closedSizeDeltaY", 0f);
 
-            var showerRect = Ui("PointsShower", screenRect, true, new Vector2(300, 120));
+            var showerRect = Ui("PointsShowerPanel", screenRect, true, new Vector2(300, 120));
             var shower = Add<PointsShower>(showerRect);
             Set(shower, "rect", showerRect, "pointsText", Text(showerRect, "Points", ""), "humanPointsRect", humanPoints, "aiPointsRect", aiPoints);
             Set(screen, "playerInfos", new List<PlayerInfo> { human, ai }, "pointShower", shower, "aiTileRevealer", revealer);

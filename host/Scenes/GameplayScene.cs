@@ -149,7 +149,7 @@ namespace DominoesHost.Scenes
             var hand = Add<Hand>(handRect);
             Set(hand, "tilePlaceholder", placeholder);
 
-            var deckRect = Ui("Deck", rect);
+            var deckRect = Ui("DeckPanel", rect);
             var deck = Add<Deck>(deckRect);
             Set(deck, "tileAmountInDeckText", Text(deckRect, "Count", ""));
 
