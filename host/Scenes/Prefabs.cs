@@ -96,7 +96,7 @@ namespace DominoesHost.Scenes
             var main = particle.main;
             main.duration = 2f;
             var hint = Ui("HintPoint", rect, false).gameObject.AddComponent<HintPoint>();
-            Text(hint.transform, "Points", "");
+            Set(hint, "pointsText", Text(hint.transform, "Points", ""));
             Set(side,
                 "type", type,
                 "image", Image(rect, "Pips"),
