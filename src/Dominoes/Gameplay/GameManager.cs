@@ -219,7 +219,7 @@ namespace Dominoes.Gameplay
             flyingPointsManager.Reset();
             gameScreen.AiTileRevealer.Reset();
             hand.ResetHand();
-            // TODO(board): the board's own reset once issue 4 lands; until then nothing clears it.
+            // The board clears itself on InvokeRoundStarted.
             foreach (var player in Players)
             {
                 player.tiles.Clear();
@@ -329,11 +329,12 @@ namespace Dominoes.Gameplay
         /// </summary>
         private IEnumerator ScoreOpenEnds(Player player)
         {
-            var sum = OpenEndsSum();
+            var sum = board.GetAllFivesSum();
             if (sum <= 0 || sum % 5 != 0)
                 yield break;
 
             player.AddPoints(sum);
+            board.HighlightAllFivesTiles();
             var shown = false;
             gameScreen.ShowPointsSum(sum, player, () =>
             {
@@ -341,17 +342,6 @@ namespace Dominoes.Gameplay
                 shown = true;
             });
             yield return new WaitUntil(() => shown);
-        }
-
-        /// <summary>
-        /// TODO(board): the board's open-ends sum (a double across an end counts both halves) once
-        /// issue 4 lands; the ends' values are what exists until then.
-        /// </summary>
-        private int OpenEndsSum()
-        {
-            var sum = 0;
-            board.GetAvailableSideValues().ForEach(v => sum += v);
-            return sum;
         }
 
         #endregion
