@@ -51,7 +51,7 @@ namespace DominoesHost
             }
             foreach (var deck in Live.Find<Deck>())
             {
-                lines.Add("deck: " + deck.Tiles.Count + " tiles" + (DeckManager.instance != null && DeckManager.instance.IsOpened ? " (open: tap with 'deck')" : ""));
+                lines.Add("deck: " + deck.Tiles.Count + " tiles" + (deck.Tiles.Count > 0 && DeckManager.instance != null && DeckManager.instance.IsOpened ? " (open: tap with 'deck')" : ""));
             }
         }
 

@@ -104,6 +104,10 @@ namespace DominoesHost.Scenes
             Listen(menu.onClick, game, nameof(GameManager.GoToMainMenu));
             var start = Find(popup.transform, "Start").GetComponent<Button>();
             Listen(start.onClick, game, nameof(GameManager.StartGame));
+
+            // Drawn last, over the game: the notices, then the tutorial.
+            notifications.SetSiblingIndex(screenRect.childCount - 1);
+            tutorial.transform.SetSiblingIndex(screenRect.childCount - 1);
         }
 
         private static object Get(object target, string field)
