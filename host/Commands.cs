@@ -189,14 +189,15 @@ namespace DominoesHost
 
         // ----- controls -----
 
-        /// <summary>An active control by GameObject name (case-insensitive), else by its label text.</summary>
+        /// <summary>An active control by GameObject name (case-insensitive), else by its label text; the topmost one.</summary>
         private static Selectable Find(string name, bool clickable)
         {
             var controls = Live.Find<Selectable>()
                 .Where(s => !clickable || s is Button || s is Toggle)
                 .ToList();
-            var found = controls.FirstOrDefault(s => string.Equals(s.gameObject.name, name, StringComparison.OrdinalIgnoreCase))
-                ?? controls.FirstOrDefault(s => string.Equals(ScreenPrinter.Label(s.gameObject), name, StringComparison.OrdinalIgnoreCase));
+            // The last in draw order is the one on top (a popup over its screen), as a finger finds it.
+            var found = controls.LastOrDefault(s => string.Equals(s.gameObject.name, name, StringComparison.OrdinalIgnoreCase))
+                ?? controls.LastOrDefault(s => string.Equals(ScreenPrinter.Label(s.gameObject), name, StringComparison.OrdinalIgnoreCase));
             if (found == null)
             {
                 throw new CommandException($"no {(clickable ? "button or toggle" : "control")} '{name}' on screen");
