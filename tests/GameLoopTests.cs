@@ -172,6 +172,18 @@ namespace Dominoes.Tests
         }
 
         [Fact]
+        public void ABlockedRoundWithEqualPipsGoesToTheLightestTile()
+        {
+            Start("block");
+            Arrange(new[] { 0, 0, 6, 6 }, new[] { 5, 5, 1, 1 });
+
+            Run("tap 1", "wait 15");
+
+            Assert.Equal(GameEndStatusEnum.ROUND_LOST, GameEndStatus.EndStatus);
+            Assert.Equal(12, Game.AiPlayer.TotalPoints);
+        }
+
+        [Fact]
         public void EmptyingTheHandWinsTheLosersPipsRoundedToFiveInAllFives()
         {
             Start("allfives");
@@ -195,6 +207,7 @@ namespace Dominoes.Tests
             Assert.Equal(GameEndStatusEnum.GAME_WON, GameEndStatus.EndStatus);
             Assert.Equal(52, Game.HumanPlayer.TotalPoints);
             Assert.Equal(GameEventExposer.GameStateEnum.OutOfPlay, GameEventExposer.GameState);
+            Assert.Equal((1, 1, 1), (Statistics.GetTotalGamesStarted(), Statistics.GetTotalGamesFinished(), Statistics.GetTotalGamesWon()));
         }
 
         [Fact]
