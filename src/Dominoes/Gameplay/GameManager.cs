@@ -210,8 +210,8 @@ namespace Dominoes.Gameplay
         }
 
         /// <summary>
-        /// Clears what the last round left: points animations, revealed tiles, notices, the hand,
-        /// the board and the players' tiles and round points.
+        /// Clears what the last round left: points animations, revealed tiles, notices, the hand and
+        /// the players' tiles and round points (the board clears itself on InvokeRoundStarted).
         /// </summary>
         private void ResetTable()
         {
@@ -219,7 +219,6 @@ namespace Dominoes.Gameplay
             flyingPointsManager.Reset();
             gameScreen.AiTileRevealer.Reset();
             hand.ResetHand();
-            // The board clears itself on InvokeRoundStarted.
             foreach (var player in Players)
             {
                 player.tiles.Clear();
