@@ -266,10 +266,46 @@ namespace Dominoes.Tests
             AssertChain();
             Assert.All(board.TilesOnBoard, t => Assert.True((WorldRect(t).center - (Vector2)centre).magnitude < 3840));
 
-            board.ResetBoard();
+            // The camera keeps every tile in view; a new round clears the board and resets it.
+            Engine.Wait(1.1f);
+            var camera = Camera.main;
+            var view = new Rect(camera.ScreenToWorldPoint(Vector3.zero), 2 * camera.orthographicSize * new Vector2(Screen.width / (float)Screen.height, 1));
+            Assert.All(board.TilesOnBoard, t => Assert.True(view.Contains(WorldRect(t).min) && view.Contains(WorldRect(t).max)));
+            Assert.True(camera.orthographicSize > Screen.height / 2f);
+            GameEventExposer.InvokeRoundStarted();
             Engine.Frame();
             Assert.Empty(board.TilesOnBoard);
             Assert.False(BoardStructure.GetLine(LineType.RIGHT_UP).IsTurn);
+            Assert.Equal(Screen.height / 2f, camera.orthographicSize);
+        }
+
+        [Fact]
+        public void CameraPansAndPinchZoomsWithinTheBoard()
+        {
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            Build.Set(Object.FindObjectOfType<CameraManager>(), "manualAdjust", true);
+            var camera = Camera.main.transform;
+            var centre = board.transform.position;
+            void Touches(params (float x, float y, TouchPhase phase)[] touches)
+            {
+                Input.SetTouches(touches.Select((t, i) => new Touch(i, new Vector2(t.x, t.y), t.phase)).ToArray());
+                Engine.Frame();
+            }
+
+            Touches((500, 500, TouchPhase.Began));
+            Touches((400, 450, TouchPhase.Moved));
+            Assert.Equal(centre.x + 100, camera.position.x, 1);
+            Assert.Equal(centre.y + 50, camera.position.y, 1);
+            Touches((-9000, 9000, TouchPhase.Moved));
+            Assert.Equal(centre.x + 1920, camera.position.x, 1);
+            Assert.Equal(centre.y - 1920, camera.position.y, 1);
+            Touches((0, 9000, TouchPhase.Ended));
+
+            Touches((400, 500, TouchPhase.Began), (600, 500, TouchPhase.Began));
+            Touches((300, 500, TouchPhase.Moved), (700, 500, TouchPhase.Moved));
+            Assert.Equal(480f, Camera.main.orthographicSize, 1);
+            Touches((300, 500, TouchPhase.Moved), (400, 500, TouchPhase.Moved));
+            Assert.Equal(1920f, Camera.main.orthographicSize, 1);
         }
     }
 }

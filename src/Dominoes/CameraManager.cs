@@ -51,14 +51,14 @@ namespace Dominoes
             this.maxPosition = Mathf.Min(Mathf.Abs(boardToWorld.x), Mathf.Abs(boardToWorld.y));
             this.maxSize = camera.orthographicSize * 2;
             // World units per screen pixel, used to turn finger movement into camera movement.
-            this.screenCoef = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0)).x / (0.5f * Screen.width);
+            this.screenCoef = (camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0)).x - camera.transform.position.x) / (0.5f * Screen.width);
             // In landscape the ratio is scaled by height/width so pan speed matches portrait.
             if (!OrientationManager.Instance.IsPortrait) { this.screenCoef *= (float)Screen.height / Screen.width; }
         }
 
         public void ResetCamera()
         {
-            transform.position = new Vector3(0, 0, -15);
+            transform.position = new Vector3(board.transform.position.x, board.transform.position.y, -15);
             camera.orthographicSize = initialCameraSize;
             // Overrides the line above, so the size after a reset is always maxSize / 2.
             this.camera.orthographicSize = maxSize / 2;
@@ -118,8 +118,10 @@ namespace Dominoes
 
         void MoveCamera(float transformX, float transformY)
         {
-            transformX = Mathf.Min(Mathf.Max(transformX, -maxPosition), maxPosition);
-            transformY = Mathf.Min(Mathf.Max(transformY, -maxPosition), maxPosition);
+            // The limits are measured from the board's centre.
+            var centre = board.transform.position;
+            transformX = Mathf.Min(Mathf.Max(transformX, centre.x - maxPosition), centre.x + maxPosition);
+            transformY = Mathf.Min(Mathf.Max(transformY, centre.y - maxPosition), centre.y + maxPosition);
             transform.position = new Vector3(transformX, transformY, -15);
         }
 
