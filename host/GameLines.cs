@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using Dominoes.Gameplay;
 using UnityEngine;
 using Tile = Dominoes.Board.Tile;
@@ -29,7 +30,7 @@ namespace DominoesHost
             {
                 return true;
             }
-            var tiles = board.TilesOnBoard.Select(t => Value(t) + (rects ? Rect(t) : ""));
+            var tiles = board.TilesOnBoard.Select(t => $"[{Side(t.TopSide)}|{Side(t.BotSide)}]" + (rects ? Rect(t) : ""));
             lines.Add(pad + "board: " + (board.TilesOnBoard.Count == 0 ? "(empty)" : string.Join(" ", tiles)));
             return true;
         }
@@ -50,6 +51,19 @@ namespace DominoesHost
         private static string Value(Tile tile)
         {
             return tile.TileSides.Count < 2 ? "[?]" : $"[{tile.ValueVector.x}|{tile.ValueVector.y}]";
+        }
+
+        /// <summary>A board half: its value, ! while highlighted, (+n) while its point hint shows.</summary>
+        private static string Side(Dominoes.Board.TileSide side)
+        {
+            var glow = Field<UnityEngine.UI.Image>(side, "highLightImg");
+            var hint = side.HintPoint != null && side.HintPoint.gameObject.activeSelf ? "(+" + Field<UnityEngine.UI.Text>(side.HintPoint, "pointsText").text + ")" : "";
+            return side.Value + (glow != null && glow.color.a > 0.01f ? "!" : "") + hint;
+        }
+
+        private static T Field<T>(object target, string name) where T : class
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(target) as T;
         }
 
         /// <summary>The tile's world rect from its corners: @(x,y w×h).</summary>
