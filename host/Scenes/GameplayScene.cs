@@ -149,12 +149,10 @@ namespace DominoesHost.Scenes
             var hand = Add<Hand>(handRect);
             Set(hand, "tilePlaceholder", placeholder);
 
-            var deckRect = Ui("Deck", rect);
+            var deckRect = Ui("DeckPanel", rect);
             var deck = Add<Deck>(deckRect);
             Set(deck, "tileAmountInDeckText", Text(deckRect, "Count", ""));
 
-            var resume = Ui("ResumePanel", rect, false);
-            Text(resume, "Message", "Game paused");
             var tutorial = Ui("TutorialScreen", rect, false);
             Text(tutorial, "Message", "Tap a tile that fits an open end, or drag it to the end you want.");
 
@@ -166,7 +164,6 @@ namespace DominoesHost.Scenes
                 "pointsModeTemplate", Str("points_mode"),
                 "topPanel", top,
                 "boardCanvasGroup", boardGroup,
-                "resumePanel", resume.gameObject,
                 "tutorialScreen", tutorial.gameObject,
                 "forceTutorialKey", Asset<PlayerPrefKey>(Assets.ForceTutorialKey));
             return hand;
