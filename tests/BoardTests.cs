@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 
 namespace Dominoes.Tests
 {
-    /// <summary>The board of the host's Gameplay scene, with a board tile built as the prefab is.</summary>
+    /// <summary>The board of the host's Gameplay scene, with its tile prefab and GameData.</summary>
     public class BoardTests : IDisposable
     {
         private readonly Board.Board board;
@@ -23,44 +23,16 @@ namespace Dominoes.Tests
         public BoardTests()
         {
             Engine.Reset();
+            Engine.ResourcesPath = Program.ResourcesFolder();
             Program.SetScreen(true);
-            data = ScriptableObject.CreateInstance<GameData>();
-            data.tilePipsSprites = Enumerable.Range(0, 7).Select(i => Sprite.Create(new Rect(0, 0, 1, 1), Vector2.zero, 1f)).ToList();
-            data.tilePrefab = Engine.CreatePrefab("BoardTile", TilePrefab).GetComponent<Tile>();
-            Engine.RegisterAsset("GameData", data);
             Program.RegisterScenes();
             Engine.LoadScene(GameplayScene.Name);
-            var sound = new GameObject("Sound");
-            Build.Set(sound.AddComponent<SoundManager>(), "audioSource", sound.AddComponent<AudioSource>());
             Engine.Frame();
             board = GameManager.Instance.board;
+            data = GameData.Instance;
         }
 
         public void Dispose() => Engine.Reset();
-
-        private static GameObject TilePrefab()
-        {
-            var tile = Build.Root("Tile", true);
-            var rect = (RectTransform)tile.transform;
-            rect.sizeDelta = new Vector2(100, 200);
-            var effects = tile.AddComponent<Tile3DEffects>();
-            Build.Set(effects, "bg", Build.Image(rect, "Bg").transform, "shadow", Build.Image(rect, "Shadow").transform, "effectParent", rect);
-            TileSide Side(string name, TileSideTypeEnum type, float yMin)
-            {
-                var r = Build.Ui(name, rect);
-                r.anchorMin = new Vector2(0, yMin);
-                r.anchorMax = new Vector2(1, yMin + .5f);
-                var hint = Build.Add<HintPoint>(Build.Ui("Hint", r, false));
-                Build.Set(hint, "pointsText", Build.Text(hint.transform, "Points", ""));
-                var side = Build.Add<TileSide>(r);
-                Build.Set(side, "type", type, "image", Build.Image(r, "Pips"), "highLightImg", Build.Image(r, "Glow"),
-                    "particle", Build.Add<ParticleSystem>(Build.Ui("Particle", r)), "hintPoint", hint);
-                return side;
-            }
-            Build.Set(tile.AddComponent<Tile>(), "rectTransform", rect, "bgImg", Build.Image(rect, "BgImg"), "mainImg", Build.Image(rect, "Main"),
-                "topTileSide", Side("Top", TileSideTypeEnum.Top, .5f), "botTileSide", Side("Bot", TileSideTypeEnum.Bot, 0f), "effect3D", effects);
-            return tile;
-        }
 
         private static void AllFives()
         {
@@ -115,7 +87,7 @@ namespace Dominoes.Tests
             }
         }
 
-        private static float Glow(TileSide side) => side.GetComponentsInChildren<UnityEngine.UI.Image>().First(i => i.name == "Glow").color.a;
+        private static float Glow(TileSide side) => side.GetComponentsInChildren<UnityEngine.UI.Image>().First(i => i.name == "Highlight").color.a;
 
         [Fact]
         public void FirstTileLiesAtTheCentre()
