@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 
 namespace Dominoes.Tests
 {
-    /// <summary>The board of the host's Gameplay scene, with a board tile built as the prefab is.</summary>
+    /// <summary>The board of the host's Gameplay scene, with its tile prefab and GameData.</summary>
     public class BoardTests : IDisposable
     {
         private readonly Board.Board board;
@@ -23,44 +23,16 @@ namespace Dominoes.Tests
         public BoardTests()
         {
             Engine.Reset();
+            Engine.ResourcesPath = Program.ResourcesFolder();
             Program.SetScreen(true);
-            data = ScriptableObject.CreateInstance<GameData>();
-            data.tilePipsSprites = Enumerable.Range(0, 7).Select(i => Sprite.Create(new Rect(0, 0, 1, 1), Vector2.zero, 1f)).ToList();
-            data.tilePrefab = Engine.CreatePrefab("BoardTile", TilePrefab).GetComponent<Tile>();
-            Engine.RegisterAsset("GameData", data);
             Program.RegisterScenes();
             Engine.LoadScene(GameplayScene.Name);
-            var sound = new GameObject("Sound");
-            Build.Set(sound.AddComponent<SoundManager>(), "audioSource", sound.AddComponent<AudioSource>());
             Engine.Frame();
             board = GameManager.Instance.board;
+            data = GameData.Instance;
         }
 
         public void Dispose() => Engine.Reset();
-
-        private static GameObject TilePrefab()
-        {
-            var tile = Build.Root("Tile", true);
-            var rect = (RectTransform)tile.transform;
-            rect.sizeDelta = new Vector2(100, 200);
-            var effects = tile.AddComponent<Tile3DEffects>();
-            Build.Set(effects, "bg", Build.Image(rect, "Bg").transform, "shadow", Build.Image(rect, "Shadow").transform, "effectParent", rect);
-            TileSide Side(string name, TileSideTypeEnum type, float yMin)
-            {
-                var r = Build.Ui(name, rect);
-                r.anchorMin = new Vector2(0, yMin);
-                r.anchorMax = new Vector2(1, yMin + .5f);
-                var hint = Build.Add<HintPoint>(Build.Ui("Hint", r, false));
-                Build.Set(hint, "pointsText", Build.Text(hint.transform, "Points", ""));
-                var side = Build.Add<TileSide>(r);
-                Build.Set(side, "type", type, "image", Build.Image(r, "Pips"), "highLightImg", Build.Image(r, "Glow"),
-                    "particle", Build.Add<ParticleSystem>(Build.Ui("Particle", r)), "hintPoint", hint);
-                return side;
-            }
-            Build.Set(tile.AddComponent<Tile>(), "rectTransform", rect, "bgImg", Build.Image(rect, "BgImg"), "mainImg", Build.Image(rect, "Main"),
-                "topTileSide", Side("Top", TileSideTypeEnum.Top, .5f), "botTileSide", Side("Bot", TileSideTypeEnum.Bot, 0f), "effect3D", effects);
-            return tile;
-        }
 
         private static void AllFives()
         {
@@ -115,7 +87,7 @@ namespace Dominoes.Tests
             }
         }
 
-        private static float Glow(TileSide side) => side.GetComponentsInChildren<UnityEngine.UI.Image>().First(i => i.name == "Glow").color.a;
+        private static float Glow(TileSide side) => side.GetComponentsInChildren<UnityEngine.UI.Image>().First(i => i.name == "Highlight").color.a;
 
         [Fact]
         public void FirstTileLiesAtTheCentre()
@@ -266,10 +238,46 @@ namespace Dominoes.Tests
             AssertChain();
             Assert.All(board.TilesOnBoard, t => Assert.True((WorldRect(t).center - (Vector2)centre).magnitude < 3840));
 
-            board.ResetBoard();
+            // The camera keeps every tile in view; a new round clears the board and resets it.
+            Engine.Wait(1.1f);
+            var camera = Camera.main;
+            var view = new Rect(camera.ScreenToWorldPoint(Vector3.zero), 2 * camera.orthographicSize * new Vector2(Screen.width / (float)Screen.height, 1));
+            Assert.All(board.TilesOnBoard, t => Assert.True(view.Contains(WorldRect(t).min) && view.Contains(WorldRect(t).max)));
+            Assert.True(camera.orthographicSize > Screen.height / 2f);
+            GameEventExposer.InvokeRoundStarted();
             Engine.Frame();
             Assert.Empty(board.TilesOnBoard);
             Assert.False(BoardStructure.GetLine(LineType.RIGHT_UP).IsTurn);
+            Assert.Equal(Screen.height / 2f, camera.orthographicSize);
+        }
+
+        [Fact]
+        public void CameraPansAndPinchZoomsWithinTheBoard()
+        {
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            Build.Set(Object.FindObjectOfType<CameraManager>(), "manualAdjust", true);
+            var camera = Camera.main.transform;
+            var centre = board.transform.position;
+            void Touches(params (float x, float y, TouchPhase phase)[] touches)
+            {
+                Input.SetTouches(touches.Select((t, i) => new Touch(i, new Vector2(t.x, t.y), t.phase)).ToArray());
+                Engine.Frame();
+            }
+
+            Touches((500, 500, TouchPhase.Began));
+            Touches((400, 450, TouchPhase.Moved));
+            Assert.Equal(centre.x + 100, camera.position.x, 1);
+            Assert.Equal(centre.y + 50, camera.position.y, 1);
+            Touches((-9000, 9000, TouchPhase.Moved));
+            Assert.Equal(centre.x + 1920, camera.position.x, 1);
+            Assert.Equal(centre.y - 1920, camera.position.y, 1);
+            Touches((0, 9000, TouchPhase.Ended));
+
+            Touches((400, 500, TouchPhase.Began), (600, 500, TouchPhase.Began));
+            Touches((300, 500, TouchPhase.Moved), (700, 500, TouchPhase.Moved));
+            Assert.Equal(480f, Camera.main.orthographicSize, 1);
+            Touches((300, 500, TouchPhase.Moved), (400, 500, TouchPhase.Moved));
+            Assert.Equal(1920f, Camera.main.orthographicSize, 1);
         }
     }
 }
