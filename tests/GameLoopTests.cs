@@ -25,7 +25,6 @@ namespace Dominoes.Tests
         public GameLoopTests()
         {
             Engine.Reset();
-            
             Engine.ResourcesPath = Program.ResourcesFolder();
             Program.SetScreen(true);
             Program.RegisterScenes();
