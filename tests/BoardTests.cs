@@ -22,7 +22,7 @@ namespace Dominoes.Tests
 
         public BoardTests()
         {
-            Engine.Reset();
+            NewProcess.Start();
             Engine.ResourcesPath = Program.ResourcesFolder();
             Program.SetScreen(true);
             Program.RegisterScenes();

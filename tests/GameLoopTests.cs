@@ -24,11 +24,10 @@ namespace Dominoes.Tests
 
         public GameLoopTests()
         {
-            Engine.Reset();
+            NewProcess.Start();
             Engine.ResourcesPath = Program.ResourcesFolder();
             Program.SetScreen(true);
             Program.RegisterScenes();
-            ClearStaticEvents();
             Build.Asset<DefaultsStorage>(Assets.DefaultsStorage);
             Engine.LoadScene(GameplayScene.Name);
             commands.Settle(1f);
@@ -39,18 +38,6 @@ namespace Dominoes.Tests
         {
             GameEventExposer.OnAnyPlayerTurnSkip -= CountSkip;
             Engine.Reset();
-            ClearStaticEvents();
-        }
-
-        /// <summary>
-        /// A fresh app for each game: some scene objects (OpponentHandPaddingFixer, DeckManager,
-        /// DeckTile) never leave the static events, so a later game would call into a destroyed scene.
-        /// </summary>
-        private static void ClearStaticEvents()
-        {
-            foreach (var type in new[] { typeof(GameEventExposer), typeof(DeckManager) })
-                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-                    field.SetValue(null, null);
         }
 
         private static GameManager Game => GameManager.Instance;

@@ -16,12 +16,7 @@ namespace Dominoes.Tests
     {
         public GameUiTests()
         {
-            Engine.Reset();
-            // Objects of earlier tests stay subscribed to the static game events (several never
-            // unsubscribe, as the player keeps one scene): start from no listeners.
-            foreach (var field in typeof(GameEventExposer).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(field.FieldType))
-                    field.SetValue(null, null);
+            NewProcess.Start();
         }
 
         public void Dispose() => Engine.Reset();

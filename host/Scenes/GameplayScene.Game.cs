@@ -91,12 +91,6 @@ namespace DominoesHost.Scenes
                 "getTileClip", AudioClip.Create("get_tile", 4410, 1, 44100, false),
                 "putTileClip", AudioClip.Create("put_tile", 4410, 1, 44100, false));
             manager.AddComponent<Dominoes.Analytics>();
-            Set(manager.AddComponent<InGameAnalytics>(),
-                "gamesStartedKey", Param("games_started"), "gamesFinishedKey", Param("games_finished"),
-                "gamesWonKey", Param("games_won"), "modeKey", Param("game_mode"),
-                "scoreKey", Param("max_points"), "difficultyKey", Param("difficulty"));
-            Set(manager.AddComponent<GameplayStatistics>(),
-                "opponentScoreKey", Param("opponent_score"), "timerKey", Param("game_duration"));
 
             EndPopups(canvas, game);
             Set(game, "createGamePopup", popup, "gameScreen", screen, "deck", deck, "deckManager", deckManager,
@@ -274,20 +268,6 @@ namespace DominoesHost.Scenes
             Listen(menu.onClick, rect.gameObject, nameof(GameObject.SetActive), false);
             Listen(menu.onClick, game, nameof(GameManager.GoToMainMenu));
             return popup;
-        }
-
-        /// <summary>An analytics parameter name asset (Resources AnalyticsParameters/&lt;key&gt;), made when the data lacks it.</summary>
-        private static ParameterNameSource Param(string key)
-        {
-            string path = "AnalyticsParameters/" + key;
-            var asset = Resources.Load<ParameterNameSource>(path);
-            if (asset == null)
-            {
-                asset = ScriptableObject.CreateInstance<ParameterNameSource>();
-                Set(asset, "key", key);
-                Engine.RegisterAsset(path, asset);
-            }
-            return asset;
         }
     }
 }
