@@ -60,18 +60,23 @@ namespace DominoesHost
                 lines.Add(pad + GameLines.Hand(hand));
                 return;
             }
-            if (go.GetComponent<Tile>() != null || go.GetComponent<DeckTile>() != null || GameLines.Skip(go, pad, lines, rects))
+            if (go.GetComponent<Tile>() != null || go.GetComponent<DeckTile>() != null || GameLines.Skip(go, pad, lines, rects)
+                || (go.GetComponent<CanvasGroup>() is CanvasGroup faded && faded.alpha <= 0f))
             {
                 return;
             }
             if (Control(go) is string control)
             {
-                lines.Add(pad + control);
+                lines.Add(pad + control + Tint(go));
                 return;
             }
             if (TextOf(go) is string text && text.Length > 0)
             {
-                lines.Add(pad + Quote(text));
+                lines.Add(pad + Quote(text) + Tint(go));
+            }
+            else if (Tint(go).Length > 0)
+            {
+                lines.Add(pad + go.name + Tint(go));
             }
             var inner = new List<string>();
             bool group = IsGroup(go);
@@ -103,6 +108,17 @@ namespace DominoesHost
             return GroupSuffixes.Any(s => go.name.EndsWith(s, StringComparison.OrdinalIgnoreCase))
                 || go.GetComponents<MonoBehaviour>().Any(c => c != null && c.GetType().Assembly != typeof(Button).Assembly
                     && GroupSuffixes.Any(s => c.GetType().Name.EndsWith(s)));
+        }
+
+        /// <summary>" #RRGGBB" of an element a colour scheme recolours (a button's normal colour), else "".</summary>
+        private static string Tint(GameObject go)
+        {
+            if (go.GetComponent<Ellavik.UUI.Colors.IColorTweaker>() == null)
+            {
+                return "";
+            }
+            var c = go.GetComponent<Selectable>() is Selectable s ? s.colors.normalColor : go.GetComponent<Graphic>().color;
+            return " #" + string.Concat(new[] { c.r, c.g, c.b }.Select(v => Mathf.RoundToInt(v * 255f).ToString("X2")));
         }
 
         /// <summary>One line for a control (its label texts included), or null.</summary>

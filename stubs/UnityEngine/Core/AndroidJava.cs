@@ -33,6 +33,7 @@ namespace UnityEngine
                 case "android.app.Activity.getPackageManager":
                     return (ReturnType)(object)new AndroidJavaObject("android.content.pm.PackageManager", true);
                 case "android.app.Activity.moveTaskToBack":
+                    Console.WriteLine("[moveTaskToBack] the app goes to the background");
                     Device.MovedToBack = true;
                     return (ReturnType)(object)true;
                 case "android.content.pm.PackageManager.getPackageInfo":

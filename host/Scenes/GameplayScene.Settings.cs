@@ -1,0 +1,188 @@
+using Dominoes.UI;
+using Dominoes.UI.Utils;
+using Ellavik.Interaction;
+using Ellavik.Interaction.BackButton;
+using Ellavik.Rater;
+using Ellavik.UUI.Colors;
+using Ellavik.Utils;
+using FennoVo.InGameNotificationSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using static DominoesHost.Scenes.Build;
+
+namespace DominoesHost.Scenes
+{
+    /// <summary>
+    /// Settings area of the Gameplay scene: colour schemes (ColorMediator over the canvas, tweakers
+    /// on backgrounds, texts and buttons, a settings button per scheme), the more-games link, the
+    /// rate-us window shown on a won game, back-key connectors on popups, orientation-bound titles,
+    /// popup sizes per screen type, the focus watcher, and the game screen's notifications and
+    /// debug tester when the game area has not built them.
+    /// </summary>
+    public static partial class GameplayScene
+    {
+        static partial void BuildSettings(Transform canvas)
+        {
+            var main = Child(canvas, "MainScreen");
+            var settings = Child(main, "SettingsPanel");
+            var createGame = Child(canvas, "CreateGamePopup");
+            var gameScreen = Child(canvas, "GameScreen");
+
+            // The game is portrait while the splash shows; from here on it follows the device.
+            var fixer = Add<OrientationFixer>(Root("OrientationFixer").transform);
+            Set(fixer, "desiredOrientation", ScreenOrientation.AutoRotation);
+
+            // Colour schemes: every tweaker under the canvas follows the active scheme.
+            Add<ColorMediator>(canvas);
+            Backdrop(main);
+            Backdrop(settings);
+            Backdrop(createGame);
+            Tint(Child(main, "Title").GetComponent<Text>());
+            foreach (var name in new[] { "Play", "Resume", "Settings", "Rate" })
+            {
+                Tint(Child(main, name).GetComponent<Button>());
+            }
+            Tint(Child(createGame, "Start").GetComponent<Button>());
+            foreach (var scheme in Resources.LoadAll<ColorBroker>("ColorBrokers"))
+            {
+                var button = Button(settings, "Colors" + scheme.name, scheme.name + " colours");
+                Listen(button.onClick, scheme, nameof(ColorBroker.SetActive));
+                Tint(button);
+            }
+
+            var moreGames = Button(main, "MoreGames", "More games");
+            var link = Add<LinkButton>(moreGames);
+            Set(link, "redirectUrl", "https://play.google.com/store/search?q=dominoes&c=apps");
+            Listen(moreGames.onClick, link, nameof(LinkButton.OpenBrowser));
+            Tint(moreGames);
+
+            // The title has a portrait and a landscape form.
+            Set(Add<ToggleOnOrientationChange>(Child(main, "Title")), "checkOnstart", true);
+            var wide = Text(main, "TitleLandscape", "Dominoes  ·  All Fives  ·  Draw  ·  Block");
+            wide.transform.SetSiblingIndex(2);
+            var landscape = System.Enum.ToObject(typeof(ToggleOnOrientationChange).GetNestedType("Mode", System.Reflection.BindingFlags.NonPublic), 1);
+            Set(Add<ToggleOnOrientationChange>(wide), "checkOnstart", true, "mode", landscape);
+            Tint(wide);
+
+            foreach (var popup in new[] { settings, createGame })
+            {
+                Set(Add<ScreenTypeSizeChanger>(popup), "rectTransform", popup, "tabletScale", new Vector3(0.8f, 0.8f, 1f));
+                Set(Add<BackButtonConnector>(Child(popup, "Close")), "priority", 10);
+            }
+
+            BuildRater(canvas, gameScreen);
+
+            var focus = Add<FocusExposer>(canvas);
+            Set(focus, "disableOnInterstitial", true, "focusLostInterval", 5f);
+            Listen(focus.OnFocusGained, gameScreen.GetComponent<GameScreen>(), nameof(GameScreen.ShowResumePanel));
+
+            if (gameScreen.GetComponentInChildren<InGameNotifications>(true) == null)
+            {
+                BuildNotifications(gameScreen);
+            }
+        }
+
+        /// <summary>The rate-us window over everything, asked for whenever a game is won.</summary>
+        private static void BuildRater(Transform canvas, Transform gameScreen)
+        {
+            var rater = Ui("Rater", canvas);
+            var window = Ui("RateUsWindow", rater, false);
+            Backdrop(window);
+            Text(window, "Message", "Enjoying Dominoes? Please rate us!");
+            var state = Add<InstantAnimationProvider>(window);
+            var rateUs = Add<RateUsWindow>(rater);
+            Set(rateUs, "state", state);
+            var displayer = Add<BasicRaterDisplayer>(rater);
+            Set(displayer.GetType().GetField("config", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(displayer),
+                "source", Asset<RaterSettings>("RaterSettings"));
+
+            var rate = Button(window, "RateNow", "Rate now");
+            var store = Add<StoreLinkDispatcher>(rate);
+            Listen(rate.onClick, store, nameof(StoreLinkDispatcher.OpenRatingPage));
+            Listen(rate.onClick, rateUs, nameof(RateUsWindow.MarkRated));
+            Listen(rate.onClick, rateUs, nameof(RateUsWindow.Hide));
+            var later = Button(window, "Later", "Later");
+            Listen(later.onClick, rateUs, nameof(RateUsWindow.MarkUnrated));
+            Listen(later.onClick, rateUs, nameof(RateUsWindow.Hide));
+            Set(Add<BackButtonConnector>(later), "priority", 30);
+            Tint(rate);
+            Tint(later);
+
+            // The game asks for a rating when it is won.
+            var games = Add<GameEventExposer>(rater);
+            var onWin = Add<EventExposer>(rater);
+            Set(onWin, "targetSource", games, "eventName", nameof(GameEventExposer.OnGameWon));
+            Listen(onWin.OnEventFired, displayer, nameof(BasicRaterDisplayer.TryShowRater));
+        }
+
+        /// <summary>The game screen's log of notifications, the AI's pop-up notice and the debug tester.</summary>
+        private static void BuildNotifications(Transform gameScreen)
+        {
+            var configs = Asset<NotificationConfigs>("NotificationConfigs");
+            var log = Ui("NotificationLog", gameScreen, true, new Vector2(800, 120));
+            var logger = Add<NotificationLogger>(log);
+            var entry = Ui("LogNotification", log);
+            var logDisplayer = Add<LogNotificationDisplayer>(entry);
+            logDisplayer.canvasGroup = Add<CanvasGroup>(entry);
+            logDisplayer.textObject = Text(entry, "Text", "");
+            logDisplayer.displayerConfigs = configs;
+
+            var ai = Ui("AiNotification", gameScreen, true, new Vector2(600, 120));
+            var popUp = Add<PopUpNotificationDisplayer>(ai);
+            popUp.canvasGroup = Add<CanvasGroup>(ai);
+            popUp.textObject = Text(ai, "Text", "");
+            popUp.displayerConfigs = configs;
+            Set(popUp, "moveVector", new Vector2(0, 150));
+            var simple = Add<SimpleNotification>(ai);
+            Set(simple, "notificationDisplayer", popUp);
+
+            var notifications = Add<InGameNotifications>(Ui("InGameNotifications", gameScreen));
+            Set(notifications, "notificationLogger", logger, "aiSimpleNotification", simple,
+                "notificationValues", Asset<NotificationValues>("NotificationValues"));
+
+            var tester = Ui("Tester", gameScreen);
+            var game = Add<GameTester>(tester);
+            var buttons = Ui("TesterButtons", tester);
+            var remove = Button(buttons, "RemoveTile", "Remove deck tile");
+            Listen(remove.onClick, game, nameof(GameTester.RemoveTileFromDeck));
+            var points = Button(buttons, "AddPoint", "+1 point");
+            Listen(points.onClick, game, nameof(GameTester.IncreasePlayerScore));
+            Set(game, "testerBtns", buttons.gameObject, "deck", gameScreen.GetComponentInChildren<Dominoes.Gameplay.Deck>(true),
+                "deckTilesAmount", Text(buttons, "DeckTiles", ""), "notificationLogger", logger);
+        }
+
+        /// <summary>A panel-coloured (main screen: background-coloured) image behind the other children.</summary>
+        private static void Backdrop(Transform parent)
+        {
+            var image = Image(parent, "Background");
+            image.transform.SetSiblingIndex(0);
+            Set(Add<GraphicColorTweaker>(image), "key", Key(parent.name == "MainScreen" ? "Background" : "Panel"));
+        }
+
+        private static void Tint(Text text)
+        {
+            Set(Add<GraphicColorTweaker>(text), "key", Key("Text"));
+        }
+
+        private static void Tint(Button button)
+        {
+            Set(Add<SelectableColorTweaker>(button), "normalColor", Key("ButtonNormal"), "highlightedColor", Key("ButtonHighlighted"),
+                "pressedColor", Key("ButtonPressed"), "disabledColor", Key("ButtonDisabled"));
+        }
+
+        private static ColorKey Key(string name) => Asset<ColorKey>("ColorKeys/" + name);
+
+        /// <summary>The first descendant with that name.</summary>
+        private static Transform Child(Transform parent, string name)
+        {
+            foreach (var t in parent.GetComponentsInChildren<Transform>(true))
+            {
+                if (t.name == name && t != parent)
+                {
+                    return t;
+                }
+            }
+            throw new System.ArgumentException($"no '{name}' under '{parent.name}'");
+        }
+    }
+}
