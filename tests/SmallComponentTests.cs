@@ -5,6 +5,7 @@ using System.Linq;
 using DominoesHost;
 using Ellavik.Rater;
 using Ellavik.Utils;
+using FennoVo.InGameNotificationSystem;
 using SELNOMEX.Utils.Assets;
 using SRF;
 using UnityEngine;
@@ -40,15 +41,18 @@ namespace Dominoes.Tests
             notifications.transform.parent.gameObject.SetActive(true);
             notifications.StartCoroutine(Both(notifications));
             string Screen() => string.Join("\n", new ScreenPrinter(TextWriter.Null).Lines());
+            string roundEnded = '"' + NotificationValues.Instance.RoundEnded.text.Data + '"';
+            string aiSkips = '"' + NotificationValues.Instance.AISkipsTurn.text.Data + '"';
 
             Engine.Wait(1f);
-            Assert.Contains("\"notif_round_ended\"", Screen());     // the translation key while no table is loaded
-            Assert.DoesNotContain("notif_ai_skips", Screen());
+            Assert.Contains(roundEnded, Screen());
+            Assert.DoesNotContain(aiSkips, Screen());
             Engine.Wait(1.5f);
-            Assert.DoesNotContain("notif_round_ended", Screen());
-            Assert.Contains("\"notif_ai_skips\"", Screen());
+            Assert.DoesNotContain(roundEnded, Screen());
+            Assert.Contains(aiSkips, Screen());
             Engine.Wait(2f);
-            Assert.DoesNotContain("notif_", Screen());
+            Assert.DoesNotContain(roundEnded, Screen());
+            Assert.DoesNotContain(aiSkips, Screen());
         }
 
         private static System.Collections.IEnumerator Both(InGameNotifications notifications)
