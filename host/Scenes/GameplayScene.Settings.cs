@@ -1,3 +1,4 @@
+using System.Linq;
 using Dominoes.UI;
 using Dominoes.UI.Utils;
 using Ellavik.Interaction;
@@ -70,7 +71,17 @@ namespace DominoesHost.Scenes
                 Set(Add<BackButtonConnector>(Child(popup, "Close")), "priority", 10);
             }
 
-            BuildRater(canvas, gameScreen);
+            // Back on a game-end popup (the game area's) goes to the menu, as its Menu button does.
+            foreach (var end in canvas.GetComponentsInChildren<GameEndPopup>(true))
+            {
+                var menu = end.GetComponentsInChildren<Button>(true).FirstOrDefault(b => b.name == "Menu");
+                if (menu != null)
+                {
+                    Set(Add<BackButtonConnector>(menu), "priority", 10);
+                }
+            }
+
+            BuildRater(canvas);
 
             var focus = Add<FocusExposer>(canvas);
             Set(focus, "disableOnInterstitial", true, "focusLostInterval", 5f);
@@ -83,7 +94,7 @@ namespace DominoesHost.Scenes
         }
 
         /// <summary>The rate-us window over everything, asked for whenever a game is won.</summary>
-        private static void BuildRater(Transform canvas, Transform gameScreen)
+        private static void BuildRater(Transform canvas)
         {
             var rater = Ui("Rater", canvas);
             var window = Ui("RateUsWindow", rater, false);
@@ -108,8 +119,8 @@ namespace DominoesHost.Scenes
             Tint(rate);
             Tint(later);
 
-            // The game asks for a rating when it is won.
-            var games = Add<GameEventExposer>(rater);
+            // The game asks for a rating when it is won (GameEventExposer: the game area's, else one here).
+            var games = Resources.FindObjectsOfTypeAll<GameEventExposer>().FirstOrDefault() ?? Add<GameEventExposer>(rater);
             var onWin = Add<EventExposer>(rater);
             Set(onWin, "targetSource", games, "eventName", nameof(GameEventExposer.OnGameWon));
             Listen(onWin.OnEventFired, displayer, nameof(BasicRaterDisplayer.TryShowRater));
