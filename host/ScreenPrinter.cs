@@ -60,8 +60,9 @@ namespace DominoesHost
                 lines.Add(pad + GameLines.Hand(hand));
                 return;
             }
+            // Faded out (canvas group) or shrunk to nothing: not seen.
             if (go.GetComponent<Tile>() != null || go.GetComponent<DeckTile>() != null || GameLines.Skip(go, pad, lines, rects)
-                || (go.GetComponent<CanvasGroup>() is CanvasGroup faded && faded.alpha <= 0f))
+                || (go.GetComponent<CanvasGroup>() is CanvasGroup faded && faded.alpha <= 0f) || go.transform.localScale.x == 0f)
             {
                 return;
             }
