@@ -42,6 +42,25 @@ namespace Dominoes.Tests
         private static void Static<T>(string field, object value) =>
             typeof(T).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 
+        /// <summary>Frames until ready: the remote-config fetch finishes on another thread, in real time.</summary>
+        internal static void WaitFor(Func<bool> ready)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!ready() && clock.Elapsed.TotalSeconds < 30)
+            {
+                System.Threading.Thread.Sleep(2);
+                Engine.Frame();
+            }
+        }
+
+        /// <summary>A new install: waits for the consent window and accepts, then for the main screen.</summary>
+        private static void Start(Commands commands)
+        {
+            WaitFor(() => Live.Find<Button>().Any(b => b.name == "Accept"));
+            commands.Run("click accept");
+            WaitFor(() => Live.Find<Dominoes.UI.MainScreen>().Any());
+        }
+
         private static string Run(Commands commands, params string[] lines)
         {
             var output = new StringWriter();
@@ -62,8 +81,8 @@ namespace Dominoes.Tests
             {
                 Program.Start(Program.ResourcesFolder(), prefs);
                 var commands = new Commands(TextWriter.Null);
-                commands.Settle(1f);
-                var first = Run(commands, "click accept", "click play");
+                Start(commands);
+                var first = Run(commands, "click play");
                 Assert.Contains("[x] AllFives", first);      // DefaultsStorage defaults, nothing stored yet
                 Assert.Contains("[x] Medium", first);
                 Assert.Contains("[Play] #C8962D", first);    // first scheme when none is saved
@@ -73,7 +92,7 @@ namespace Dominoes.Tests
                 Static<ColorBroker>("active", null);
                 Program.Start(Program.ResourcesFolder(), prefs);
                 commands = new Commands(TextWriter.Null);
-                commands.Settle(1f);
+                WaitFor(() => Live.Find<Dominoes.UI.MainScreen>().Any());
                 var again = Run(commands, "click play");
                 Assert.Contains("[x] Hard", again);
                 Assert.Contains("[ ] Medium", again);
@@ -84,6 +103,31 @@ namespace Dominoes.Tests
             {
                 File.Delete(prefs);
             }
+        }
+
+        [Fact]
+        public void WonGamesBringTheRateUsWindowUntilRated()
+        {
+            Program.Start(Program.ResourcesFolder(), null);
+            var commands = new Commands(TextWriter.Null);
+            Start(commands);
+            var won = Resources.FindObjectsOfTypeAll<Ellavik.Utils.EventExposer>().Single().OnEventFired;
+            won.Invoke();                                           // first win: the initial delay
+            Assert.DoesNotContain("RateUsWindow", Run(commands, "show"));
+            won.Invoke();
+            Assert.Contains("[RateNow: Rate now]", Run(commands, "show"));
+            Assert.DoesNotContain("RateUsWindow", Run(commands, "back"));     // back presses "later"
+            Static<BasicRaterDisplayer>("isInitialized", false);    // next session
+            won.Invoke();
+            won.Invoke();
+            Run(commands, "click ratenow");
+            Assert.Equal("https://play.google.com/store/apps/details?id=" + Application.identifier, Application.OpenedUrls.Last());
+            Static<BasicRaterDisplayer>("isInitialized", false);
+            for (int i = 0; i < 5; i++)
+            {
+                won.Invoke();
+            }
+            Assert.DoesNotContain("RateUsWindow", Run(commands, "show"));
         }
 
         private static PlayerPrefKey Key(string name)
@@ -205,7 +249,7 @@ namespace Dominoes.Tests
         }
 
         [Fact]
-        public void RaterWaitsItsDelaysKeepsItsCapsAndStopsOnceRated()
+        public void RaterWaitsItsDelaysAndKeepsItsCaps()
         {
             var (displayer, rate, window) = Rater(2, 3, 1, 2);
             bool Ask() { displayer.TryShowRater(); bool shown = window.activeSelf; if (shown) { rate.MarkUnrated(); rate.Hide(); } return shown; }
@@ -218,16 +262,6 @@ namespace Dominoes.Tests
             NextSession();
             Assert.Equal(new[] { false, false }, new[] { Ask(), Ask() });     // total cap
             Assert.Equal(3, PlayerPrefs.GetInt("raterDisplayedTotal"));
-
-            PlayerPrefs.DeleteAll();
-            Static<BasicRaterDisplayer>("isInitialized", false);
-            var (d2, r2, w2) = Rater(5, 5, 0, 0);
-            d2.TryShowRater();
-            Assert.True(w2.activeSelf);
-            r2.MarkRated();
-            r2.Hide();
-            d2.TryShowRater();
-            Assert.False(w2.activeSelf);
         }
 
         private static (Button, int[]) Handler(string name, int priority)

@@ -36,7 +36,7 @@ namespace Dominoes.Tests
         {
             Program.Start(Program.ResourcesFolder(), null);
             PlayerPrefs.SetInt("GDPR_accepted", 1);
-            Engine.Wait(2f);
+            SettingsTests.WaitFor(() => Resources.FindObjectsOfTypeAll<InGameNotifications>().Any());
             var notifications = Resources.FindObjectsOfTypeAll<InGameNotifications>().Single();
             notifications.transform.parent.gameObject.SetActive(true);
             notifications.StartCoroutine(Both(notifications));
