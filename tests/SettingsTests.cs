@@ -137,18 +137,6 @@ namespace Dominoes.Tests
             return key;
         }
 
-        private static T Pref<T>(GameObject go, string key, List<string> events) where T : PlayerPrefMediator
-        {
-            var pref = go.AddComponent<T>();
-            Set(pref, "playerPrefKey", Key(key));
-            var loaded = new UnityEngine.Events.UnityEvent();
-            loaded.AddListener(() => events.Add(key + " loaded"));
-            var saved = new UnityEngine.Events.UnityEvent();
-            saved.AddListener(() => events.Add(key + " saved"));
-            Set(pref, "OnValueLoaded", loaded, "OnValueSaved", saved);
-            return pref;
-        }
-
         [Fact]
         public void ControlsLoadDefaultsSaveChangesAndReadOddBoolsAsOff()
         {
@@ -156,31 +144,35 @@ namespace Dominoes.Tests
             var events = new List<string>();
             var root = new GameObject("Settings");
             root.SetActive(false);
-            var toggle = new GameObject("Sound", typeof(Toggle));
-            toggle.transform.SetParent(root.transform);
-            toggle.GetComponent<Toggle>().isOn = true;
-            Pref<TogglePlayerPref>(toggle, "Sound", events);
-            var slider = new GameObject("Volume", typeof(Slider));
-            slider.transform.SetParent(root.transform);
-            Pref<SliderPlayerPref>(slider, "Volume", events);
-            var drop = new GameObject("Difficulty", typeof(Dropdown));
-            drop.transform.SetParent(root.transform);
-            drop.GetComponent<Dropdown>().options.AddRange(new[] { new Dropdown.OptionData("a"), new Dropdown.OptionData("b") });
-            Pref<DropDownPlayerPref>(drop, "Difficulty", events);
-            var field = new GameObject("Name", typeof(InputField));
-            field.transform.SetParent(root.transform);
-            Pref<InputFieldPlayerPref>(field, "Name", events);
+            T Control<T, TPref>(string key) where T : Component where TPref : PlayerPrefMediator
+            {
+                var go = new GameObject(key, typeof(T));
+                go.transform.SetParent(root.transform);
+                var pref = go.AddComponent<TPref>();
+                var loaded = new UnityEngine.Events.UnityEvent();
+                loaded.AddListener(() => events.Add(key + " loaded"));
+                var saved = new UnityEngine.Events.UnityEvent();
+                saved.AddListener(() => events.Add(key + " saved"));
+                Set(pref, "playerPrefKey", Key(key), "OnValueLoaded", loaded, "OnValueSaved", saved);
+                return go.GetComponent<T>();
+            }
+            var toggle = Control<Toggle, TogglePlayerPref>("Sound");
+            toggle.isOn = true;
+            var slider = Control<Slider, SliderPlayerPref>("Volume");
+            var drop = Control<Dropdown, DropDownPlayerPref>("Difficulty");
+            drop.options.AddRange(new[] { new Dropdown.OptionData("a"), new Dropdown.OptionData("b") });
+            var field = Control<InputField, InputFieldPlayerPref>("Name");
             root.SetActive(true);
             Engine.Frame();
 
-            Assert.False(toggle.GetComponent<Toggle>().isOn);          // 7 is neither 0 nor 1
+            Assert.False(toggle.isOn);                      // 7 is neither 0 nor 1
             Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
-            Assert.Equal(1, drop.GetComponent<Dropdown>().value);      // DefaultsStorage's Difficulty default
+            Assert.Equal(1, drop.value);                    // DefaultsStorage's Difficulty default
             Assert.False(PlayerPrefs.HasKey("Volume"));
             Assert.Contains("Name loaded", events);
 
-            slider.GetComponent<Slider>().value = 0.25f;
-            field.GetComponent<InputField>().text = "Ann";
+            slider.value = 0.25f;
+            field.text = "Ann";
             Assert.Equal(0.25f, PlayerPrefs.GetFloat("Volume"));
             Assert.Equal("Ann", PlayerPrefs.GetString("Name"));
             Assert.Contains("Volume saved", events);

@@ -172,10 +172,10 @@ namespace Dominoes.Tests
             Assert.Equal(Path.Combine("Assets", "Foo", "a.png"), PathUtils.GetLocalPath(Application.dataPath + "/Foo/a.png"));
             Assert.Equal(Path.Combine(Application.dataPath, "Foo"), PathUtils.GetFullPath("Foo"));
 
-            Program.Start(Program.ResourcesFolder(), null);
-            Engine.Frame();
-            var splash = Resources.FindObjectsOfTypeAll<Ellavik.Splash.SplashScreen>().Single().gameObject.scene;
-            var found = ComponentGatherer.FindAllComponents<Ellavik.Interaction.BackButton.QuitHandler>(true, splash);
+            Engine.RegisterScene("Menu", () => new GameObject("Quit").AddComponent<Ellavik.Interaction.BackButton.QuitHandler>());
+            Engine.LoadScene("Menu");
+            var menu = Resources.FindObjectsOfTypeAll<Ellavik.Interaction.BackButton.QuitHandler>().Single().gameObject.scene;
+            var found = ComponentGatherer.FindAllComponents<Ellavik.Interaction.BackButton.QuitHandler>(true, menu);
             Assert.Single(found);
         }
     }
