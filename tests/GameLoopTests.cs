@@ -136,7 +136,7 @@ namespace Dominoes.Tests
             Start("block");
             Arrange(new[] { 0, 0, 0, 3 }, new[] { 5, 5, 6, 6 }, 1, 2);
 
-            Run("tap 1");
+            Run("tap 1", "wait 3");
 
             Assert.Equal(1, skips);
             Assert.Equal("hand: 1 [0|3]*", GameLines.Hand(Game.hand));

@@ -45,6 +45,7 @@ namespace Dominoes.Tests
         {
             var host = StartHost();
             host.Run("click play");
+            host.Run("click draw");
             Assert.True(Shown<MainScreen>());
             Assert.False(Shown<GameScreen>());
 
