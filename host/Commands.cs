@@ -48,6 +48,7 @@ namespace DominoesHost
                 switch (words[0].ToLowerInvariant())
                 {
                     case "tap": Tap(HandTile(words, 1)); break;
+                    case "hold": Hold(HandTile(words, 1)); break;
                     case "drag": Drag(words); break;
                     case "deck": Deck(); break;
                     case "click": Click(Find(Arg(words, 1), true)); break;
@@ -136,6 +137,12 @@ namespace DominoesHost
             Engine.Frame();
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+        }
+
+        /// <summary>A finger put down on a tile and kept there (the next tap or drag lifts it).</summary>
+        private static void Hold(GameObject target)
+        {
+            ExecuteEvents.Execute(target, Pointer(ScreenPoint(target)), ExecuteEvents.pointerDownHandler);
         }
 
         private void Drag(string[] words)

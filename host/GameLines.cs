@@ -74,14 +74,17 @@ namespace DominoesHost
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(target) as T;
         }
 
-        /// <summary>The tile's world rect from its corners: @(x,y w×h).</summary>
+        /// <summary>The tile's world rect from its corners and where its top half lies: @(x,y w×h >).</summary>
         private static string Rect(Tile tile)
         {
             var corners = new Vector3[4];
             ((RectTransform)tile.transform).GetWorldCorners(corners);
             float xMin = corners.Min(c => c.x), xMax = corners.Max(c => c.x);
             float yMin = corners.Min(c => c.y), yMax = corners.Max(c => c.y);
-            return string.Format(CultureInfo.InvariantCulture, "@({0:0},{1:0} {2:0}x{3:0})", xMin, yMin, xMax - xMin, yMax - yMin);
+            // Which way the top half (the first value) lies from the centre: ^ > v <.
+            var top = corners[1] + corners[2] - corners[0] - corners[3];
+            var way = Mathf.Abs(top.x) > Mathf.Abs(top.y) ? (top.x > 0 ? ">" : "<") : (top.y > 0 ? "^" : "v");
+            return string.Format(CultureInfo.InvariantCulture, "@({0:0},{1:0} {2:0}x{3:0} {4})", xMin, yMin, xMax - xMin, yMax - yMin, way);
         }
     }
 }
