@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Dominoes.Gameplay;
-using Dominoes.Utils;
 using UnityEngine;
 
 namespace Dominoes.Board
