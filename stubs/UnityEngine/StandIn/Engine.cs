@@ -149,7 +149,7 @@ namespace UnityEngine.StandIn
                     Send(mb, "OnApplicationPause", paused);
         }
 
-        /// <summary>Destroys everything and forgets scenes, assets, prefs in memory, time, input, screen and device settings.</summary>
+        /// <summary>Destroys everything and forgets scenes, assets, the prefs and their file, time, input, screen and device settings.</summary>
         public static void Reset()
         {
             foreach (var go in s_GameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
@@ -161,6 +161,7 @@ namespace UnityEngine.StandIn
             s_Time = 0;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
+            s_PrefsPath = null;
             Input.Reset(); Screen.Reset(); PlayerPrefs.Reset(); Device.Reset(); Application.Reset(); SceneManager.Reset();
             Init();
         }
