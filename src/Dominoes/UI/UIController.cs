@@ -5,7 +5,7 @@ namespace Dominoes.UI
 {
     /// <summary>
     /// Root of the gameplay UI; gives access to its canvas and shows one of its screens at a time:
-    /// the main screen at start and on the way back to the menu, the game screen once a game
+    /// the main screen at start and on the way back to the menu, the game screen once a game or round
     /// starts.
     /// </summary>
     public class UIController : MonoBehaviour
@@ -44,6 +44,7 @@ namespace Dominoes.UI
         {
             Instance = this;
             GameEventExposer.OnGameStarted += ShowGameScreen;
+            GameEventExposer.OnRoundStarted += ShowGameScreen;
             GameEventExposer.OnGoToMainMenu += OnGoToMainMenu;
         }
 
@@ -66,6 +67,7 @@ namespace Dominoes.UI
         private void OnDestroy()
         {
             GameEventExposer.OnGameStarted -= ShowGameScreen;
+            GameEventExposer.OnRoundStarted -= ShowGameScreen;
             GameEventExposer.OnGoToMainMenu -= OnGoToMainMenu;
         }
     }
