@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Dominoes.Board;
 using Dominoes.Gameplay;
 using UnityEngine;
@@ -100,9 +101,8 @@ public class GameEventExposer : MonoBehaviour
     public static void InvokeRoundLost()
     {
         OnRoundLost?.Invoke();
-        // Logs the same label as a won round.
         GameState = GameStateEnum.OutOfPlay;
-        LogEvent("Round Won");
+        LogEvent("Round Lost");
     }
 
     public static void InvokeOnGameWon()
@@ -134,8 +134,7 @@ public class GameEventExposer : MonoBehaviour
     private static void InvokeOnAITurnSkip()
     {
         OnAITurnSkip?.Invoke();
-        // Logs the same label as a player skip.
-        LogEvent("Player Skip turn");
+        LogEvent("AI Skip turn");
     }
 
     /// <summary>
@@ -158,5 +157,6 @@ public class GameEventExposer : MonoBehaviour
 
     private static void LogEvent(string eventName)
     {
+        Ellavik.Analytics.Analytics.Plugin.LogUnityInducedEvent(new Dictionary<string, object> { { "name", eventName } });
     }
 }
