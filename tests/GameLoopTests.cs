@@ -155,6 +155,8 @@ namespace Dominoes.Tests
             Assert.Equal(GameEndStatusEnum.ROUND_LOST, GameEndStatus.EndStatus);
             Assert.Equal(12, Game.AiPlayer.RoundPoints);
             Assert.Equal(12, Game.AiPlayer.TotalPoints);
+            var logged = ((Ellavik.Analytics.SELNOMEXAnalytics)Ellavik.Analytics.Analytics.Plugin).HBI.Events.Select(e => e["name"]).ToList();
+            Assert.Equal(new object[] { "AI Skip turn", "Player Skip turn", "Round Ended", "Round Lost" }, logged.Intersect(new object[] { "AI Skip turn", "Player Skip turn", "Round Ended", "Round Won", "Round Lost" }));
         }
 
         [Fact]
@@ -210,17 +212,19 @@ namespace Dominoes.Tests
         }
 
         [Fact]
-        public void TheRoundWinnerOpensTheNextRound()
+        public void TheRoundWinnerOpensTheNextRoundOnTheGameScreenEvenAfterMenu()
         {
             Start("block");
             Arrange(new[] { 0, 0, 6, 6 }, new[] { 5, 5 });
-            Run("tap 1", "wait 15");
+            Run("tap 1", "click menu", "wait 15");
 
             Run("click continue");
 
             // The human has tapped nothing, yet the board holds the AI's opening tile.
             Assert.NotEmpty(Game.board.TilesOnBoard);
             Assert.Equal(7, Game.HumanPlayer.tiles.Count);
+            Assert.True(Live.Find<Dominoes.UI.GameScreen>().Any());
+            Assert.False(Live.Find<Dominoes.UI.MainScreen>().Any());
         }
     }
 }
