@@ -1,4 +1,5 @@
 // Stand-in for Unity's Screen: size, dpi and orientation the host sets; a new orientation turns the size.
+// As on a device, the getter reports the screen's actual orientation: setting AutoRotation only allows turns.
 namespace UnityEngine
 {
     public static class Screen
@@ -19,6 +20,10 @@ namespace UnityEngine
             get => s_Orientation;
             set
             {
+                if (value == ScreenOrientation.AutoRotation)
+                {
+                    return;
+                }
                 s_Orientation = value;
                 bool landscape = value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
                 bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
