@@ -34,7 +34,7 @@ namespace DominoesHost
 
         public ScreenPrinter Printer { get; }
 
-        /// <summary>Runs one line; false when it asks to quit.</summary>
+        /// <summary>Runs one line; false when it asks to quit or the game quit.</summary>
         public bool Run(string line)
         {
             var words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -73,6 +73,10 @@ namespace DominoesHost
             {
                 // As the player does: the error is logged and the game goes on.
                 output.WriteLine($"! {e.GetType().Name}: {e.Message}");
+            }
+            if (Application.QuitRequested)
+            {
+                return false;
             }
             Settle(SettleSeconds);
             Printer.Print();
