@@ -78,7 +78,7 @@ namespace DominoesHost.Scenes
             var menu = Button(top, "Menu", "Menu");
             var tester = Add<GameTester>(screenRect);
             var testerButtons = Ui("TesterButtons", screenRect, false);
-            Set(tester, "testerBtns", testerButtons.gameObject, "isActive", false, "deck", deck,
+            Set(tester, "testerBtns", testerButtons.gameObject, "deck", deck,
                 "deckTilesAmount", Text(testerButtons, "TilesInDeck", ""), "notificationLogger", logger);
             Listen(Button(testerButtons, "RemoveTileFromDeck", "Remove deck tile").onClick, tester, nameof(GameTester.RemoveTileFromDeck));
             Listen(Button(testerButtons, "AddPoint", "+1 point").onClick, tester, nameof(GameTester.IncreasePlayerScore));

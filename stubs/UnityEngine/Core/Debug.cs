@@ -7,7 +7,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
+        public static bool isDebugBuild => StandIn.Engine.DevelopmentBuild;
 
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);

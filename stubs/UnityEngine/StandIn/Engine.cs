@@ -51,6 +51,9 @@ namespace UnityEngine.StandIn
             set { s_PrefsPath = value; PlayerPrefs.Reset(); }
         }
 
+        /// <summary>A development build (Debug.isDebugBuild); off: a release build.</summary>
+        public static bool DevelopmentBuild { get; set; }
+
         /// <summary>Whether Debug.Log* also print to the console (they always reach Application.logMessageReceived).</summary>
         public static bool LogToConsole { get; set; } = true;
 
@@ -162,6 +165,7 @@ namespace UnityEngine.StandIn
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
             s_PrefsPath = null;
+            DevelopmentBuild = false;
             Input.Reset(); Screen.Reset(); PlayerPrefs.Reset(); Device.Reset(); Application.Reset(); SceneManager.Reset();
             Init();
         }
