@@ -8,7 +8,7 @@ namespace AppsFlyerSDK
 	public static class AppsFlyer
 	{
 		private static readonly List<KeyValuePair<string, Dictionary<string, string>>> sentEvents = new List<KeyValuePair<string, Dictionary<string, string>>>();
-		private static string appsFlyerId;
+		private const string IdKey = "appsflyer_id";
 
 		/// <summary>The attribution of this install ("Organic" or "Non-organic"), reported by startSDK; with no ad network behind the stand-in it is organic.</summary>
 		public static string InstallStatus = "Organic";
@@ -51,11 +51,15 @@ namespace AppsFlyerSDK
 			Console.WriteLine($"[AppsFlyer] anonymize user: {shouldAnonymizeUser}");
 		}
 
-		/// <summary>An id made once per process from the time and a random number.</summary>
+		/// <summary>An id made once per install from the time and a random number, kept in the prefs.</summary>
 		public static string getAppsFlyerId()
 		{
-			if (appsFlyerId == null)
+			string appsFlyerId = UnityEngine.PlayerPrefs.GetString(IdKey);
+			if (appsFlyerId.Length == 0)
+			{
 				appsFlyerId = $"{DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()}-{Random.Shared.NextInt64(1_000_000_000_000_000_000, long.MaxValue)}";
+				UnityEngine.PlayerPrefs.SetString(IdKey, appsFlyerId);
+			}
 			return appsFlyerId;
 		}
 	}

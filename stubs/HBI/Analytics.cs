@@ -9,25 +9,17 @@ namespace huuuge
 
 	public class Analytics
 	{
-		// One id per process, as a client keeps the id of the installed app.
-		private static readonly string userId = Guid.NewGuid().ToString("N");
+		// The install's id is made once and kept in the prefs, as a client keeps it for the installed app.
+		private const string UserIdKey = "hbi_user_id";
 
 		private readonly List<IReadOnlyDictionary<string, object>> events = new List<IReadOnlyDictionary<string, object>>();
+		private LogLevel level = LogLevel.Info;
 
-		public string ProjectId { get; }
-		public string ProjectSku { get; }
-		public bool IsDebugBuild { get; }
-		public string Config { get; }
 		public bool? SensitiveDataAllowed { get; private set; }
-		public LogLevel Level { get; private set; } = LogLevel.Info;
 		public IReadOnlyList<IReadOnlyDictionary<string, object>> Events => events;
 
 		public Analytics(string projectId, string projectSku, bool isDebugBuild, string config)
 		{
-			ProjectId = projectId;
-			ProjectSku = projectSku;
-			IsDebugBuild = isDebugBuild;
-			Config = config;
 			Console.WriteLine($"[HBI] client created: project '{projectId}', sku '{projectSku}', debug build {isDebugBuild}");
 		}
 
@@ -35,7 +27,7 @@ namespace huuuge
 		{
 			// A copy, so later changes to the caller's dictionary do not change what was sent.
 			events.Add(new Dictionary<string, object>(parameters));
-			if (Level <= LogLevel.Debug)
+			if (level <= LogLevel.Debug)
 				Console.WriteLine("[HBI] event: " + string.Join(", ", parameters.Select(p => $"{p.Key}={p.Value}")));
 		}
 
@@ -47,13 +39,19 @@ namespace huuuge
 
 		public void SetLogLevel(LogLevel level)
 		{
-			Level = level;
+			this.level = level;
 			Console.WriteLine($"[HBI] log level: {level}");
 		}
 
 		public string UserId()
 		{
-			return userId;
+			string id = UnityEngine.PlayerPrefs.GetString(UserIdKey);
+			if (id.Length == 0)
+			{
+				id = Guid.NewGuid().ToString("N");
+				UnityEngine.PlayerPrefs.SetString(UserIdKey, id);
+			}
+			return id;
 		}
 	}
 }
