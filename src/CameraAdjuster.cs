@@ -148,14 +148,6 @@ public class CameraAdjuster : MonoBehaviour
         mainCamera.transform.position = initialPosition;
     }
 
-    /// <summary>
-    /// The round event is static, so it must let go of a camera that is gone.
-    /// </summary>
-    private void OnDestroy()
-    {
-        GameEventExposer.OnRoundStarted -= ResetCamera;
-    }
-
     private void OnOrientationChange(bool isPortrait)
     {
         Adjust();
