@@ -1,6 +1,4 @@
 using System;
-using SELNOMEX.Utils.Configs.API;
-using UnityEngine;
 
 namespace Ellavik.Utils
 {
@@ -11,11 +9,5 @@ namespace Ellavik.Utils
     [Serializable]
     public class ConfigPreset
     {
-        [SerializeField]
-        private AbstractConfig target;
-        [SerializeField]
-        private AbstractConfig devPreset;
-        [SerializeField]
-        private AbstractConfig prodPreset;
     }
 }

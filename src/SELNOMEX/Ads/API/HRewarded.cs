@@ -6,7 +6,6 @@ namespace SELNOMEX.Ads.API
     public class HRewarded
     {
         private readonly IAdsService service;
-        private IRewardedAdProvider provider;
 
         public HRewarded(IAdsService service)
         {
@@ -15,8 +14,7 @@ namespace SELNOMEX.Ads.API
 
         public void RegisterAdProvider(IRewardedAdProvider rewardedProvider)
         {
-            provider = rewardedProvider;
-            service.RegisterProvider(provider);
+            service.RegisterProvider(rewardedProvider);
         }
     }
 }
