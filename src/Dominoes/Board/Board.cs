@@ -173,7 +173,10 @@ namespace Dominoes.Board
             return tile.x == side.Value || tile.y == side.Value;
         }
 
-        private static int Score(int sum)
+        /// <summary>
+        /// What an All Fives sum scores: itself when it is a positive multiple of 5, else 0.
+        /// </summary>
+        public static int Score(int sum)
         {
             return sum > 0 && sum % 5 == 0 ? sum : 0;
         }

@@ -328,8 +328,8 @@ namespace Dominoes.Gameplay
         /// </summary>
         private IEnumerator ScoreOpenEnds(Player player)
         {
-            var sum = board.GetAllFivesSum();
-            if (sum <= 0 || sum % 5 != 0)
+            var sum = Board.Board.Score(board.GetAllFivesSum());
+            if (sum == 0)
                 yield break;
 
             player.AddPoints(sum);
