@@ -33,8 +33,7 @@ namespace DominoesHost
             {
                 return;
             }
-            var areas = Live.Find<BoardAreaControl>().Select(c => (RectTransform)typeof(BoardAreaControl)
-                .GetField("boardRect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(c));
+            var areas = Live.Find<BoardAreaControl>().Select(c => (RectTransform)Scenes.Build.Get(c, "boardRect"));
             foreach (var rect in areas.Concat(Live.Find<Dominoes.UI.BannerSpacer>().Select(s => (RectTransform)s.transform)))
             {
                 var corners = new Vector3[4];

@@ -19,7 +19,7 @@ namespace DominoesHost
     public class Commands
     {
         public const string Help =
-            "commands: tap <n> | drag <n> board [<x> <y>] | drag <n> hand | deck | click <name> | set <name> <value> | " +
+            "commands: tap <n> | hold <n> | drag <n> board [<x> <y>] | drag <n> hand | deck | click <name> | set <name> <value> | " +
             "back | rotate | pause | resume | wait <s> | show | board | quit";
 
         private const float SettleSeconds = 1f;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using Dominoes.Gameplay;
 using UnityEngine;
 using Tile = Dominoes.Board.Tile;
@@ -64,14 +63,9 @@ namespace DominoesHost
         /// <summary>A board half: its value, ! while highlighted, (+n) while its point hint shows.</summary>
         private static string Side(Dominoes.Board.TileSide side)
         {
-            var glow = Field<UnityEngine.UI.Image>(side, "highLightImg");
-            var hint = side.HintPoint != null && side.HintPoint.gameObject.activeSelf ? "(+" + Field<UnityEngine.UI.Text>(side.HintPoint, "pointsText").text + ")" : "";
+            var glow = Scenes.Build.Get(side, "highLightImg") as UnityEngine.UI.Image;
+            var hint = side.HintPoint != null && side.HintPoint.gameObject.activeSelf ? "(+" + ((UnityEngine.UI.Text)Scenes.Build.Get(side.HintPoint, "pointsText")).text + ")" : "";
             return side.Value + (glow != null && glow.color.a > 0.01f ? "!" : "") + hint;
-        }
-
-        private static T Field<T>(object target, string name) where T : class
-        {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(target) as T;
         }
 
         /// <summary>The tile's world rect from its corners and where its top half lies: @(x,y w×h >).</summary>

@@ -47,10 +47,10 @@ namespace DominoesHost.Scenes
             var roundAdRect = Ui("RoundAd", canvas);
             var roundAd = Add<InterstitialDisplayer>(roundAdRect);
             Set(roundAd, "config", Asset<AdConfig>(RoundAdConfig), "fade", Image(roundAdRect, "Fade"), "fadeAlpha", 0.8f);
-            Listen((UnityEngine.Events.UnityEvent)AdField(Add<EnableExposer>(gameScreen), "OnEnableEvent"), roundAd, nameof(AdDisplayer.Fetch));
+            Listen((UnityEngine.Events.UnityEvent)Get(Add<EnableExposer>(gameScreen), "OnEnableEvent"), roundAd, nameof(AdDisplayer.Fetch));
             foreach (var popup in canvas.GetComponentsInChildren<GameEndPopup>(true))
             {
-                var next = popup.name.Contains("Round") ? AdChild(popup.transform, "Continue") : null;
+                var next = popup.name.Contains("Round") ? Child(popup.transform, "Continue") : null;
                 if (next != null && next.GetComponent<Button>() is Button button)
                 {
                     Listen(button.onClick, roundAd, nameof(InterstitialDisplayer.Show));
@@ -66,7 +66,7 @@ namespace DominoesHost.Scenes
             {
                 yield return popup.gameObject;
             }
-            if (AdChild(canvas, "SettingsPanel") is Transform settings)
+            if (Child(canvas, "SettingsPanel") is Transform settings)
             {
                 yield return settings.gameObject;
             }
@@ -74,23 +74,6 @@ namespace DominoesHost.Scenes
             {
                 yield return popup.gameObject;
             }
-        }
-
-        private static Transform AdChild(Transform parent, string name)
-        {
-            foreach (var t in parent.GetComponentsInChildren<Transform>(true))
-            {
-                if (t.name == name)
-                {
-                    return t;
-                }
-            }
-            return null;
-        }
-
-        private static object AdField(object target, string name)
-        {
-            return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
         }
     }
 }

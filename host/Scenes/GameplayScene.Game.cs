@@ -29,7 +29,7 @@ namespace DominoesHost.Scenes
 
             var ui = canvas.GetComponent<UIController>();
             Set(ui, "screens", new UIScreen[] { mainScreen, screen });
-            var resume = Find(mainScreen.transform, "Resume").GetComponent<Button>();
+            var resume = Child(mainScreen.transform, "Resume").GetComponent<Button>();
             Set(screen, "resumePanel", resume.gameObject);
             Listen(resume.onClick, ui, nameof(UIController.ShowGameScreen));
             var tutorial = (GameObject)Get(screen, "tutorialScreen");
@@ -96,44 +96,12 @@ namespace DominoesHost.Scenes
             Set(game, "createGamePopup", popup, "gameScreen", screen, "deck", deck, "deckManager", deckManager,
                 "mechanics", manager.GetComponent<Mechanics>(), "inGameNotifications", inGame, "flyingPointsManager", flying);
             Listen(menu.onClick, game, nameof(GameManager.GoToMainMenu));
-            var start = Find(popup.transform, "Start").GetComponent<Button>();
+            var start = Child(popup.transform, "Start").GetComponent<Button>();
             Listen(start.onClick, game, nameof(GameManager.StartGame));
 
             // Drawn last, over the game: the notices, then the tutorial.
             notifications.SetSiblingIndex(screenRect.childCount - 1);
             tutorial.transform.SetSiblingIndex(screenRect.childCount - 1);
-        }
-
-        private static object Get(object target, string field)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (info != null)
-                {
-                    return info.GetValue(target);
-                }
-            }
-            return null;
-        }
-
-        /// <summary>A descendant by name (depth first).</summary>
-        private static Transform Find(Transform parent, string name)
-        {
-            foreach (Transform child in parent)
-            {
-                if (child.name == name)
-                {
-                    return child;
-                }
-                var found = Find(child, name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
 
         /// <summary>Anchors, size and position: a strip along an edge or a box at a point.</summary>

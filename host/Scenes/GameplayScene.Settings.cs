@@ -6,7 +6,6 @@ using Ellavik.Interaction.BackButton;
 using Ellavik.Rater;
 using Ellavik.UUI.Colors;
 using Ellavik.Utils;
-using FennoVo.InGameNotificationSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using static DominoesHost.Scenes.Build;
@@ -17,8 +16,7 @@ namespace DominoesHost.Scenes
     /// Settings area of the Gameplay scene: colour schemes (ColorMediator over the canvas, tweakers
     /// on backgrounds, texts and buttons, a settings button per scheme), the more-games link, the
     /// rate-us window shown on a won game, back-key connectors on popups, orientation-bound titles,
-    /// popup sizes per screen type, the focus watcher, and the game screen's notifications and
-    /// debug tester when the game area has not built them.
+    /// popup sizes per screen type and the focus watcher.
     /// </summary>
     public static partial class GameplayScene
     {
@@ -86,11 +84,6 @@ namespace DominoesHost.Scenes
             var focus = Add<FocusExposer>(canvas);
             Set(focus, "disableOnInterstitial", true, "focusLostInterval", 5f);
             Listen(focus.OnFocusGained, gameScreen.GetComponent<GameScreen>(), nameof(GameScreen.ShowResumePanel));
-
-            if (gameScreen.GetComponentInChildren<InGameNotifications>(true) == null)
-            {
-                BuildNotifications(gameScreen);
-            }
         }
 
         /// <summary>The rate-us window over everything, asked for whenever a game is won.</summary>
@@ -104,8 +97,7 @@ namespace DominoesHost.Scenes
             var rateUs = Add<RateUsWindow>(rater);
             Set(rateUs, "state", state);
             var displayer = Add<BasicRaterDisplayer>(rater);
-            Set(displayer.GetType().GetField("config", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(displayer),
-                "source", Asset<RaterSettings>("RaterSettings"));
+            Set(Get(displayer, "config"), "source", Asset<RaterSettings>("RaterSettings"));
 
             var rate = Button(window, "RateNow", "Rate now");
             var store = Add<StoreLinkDispatcher>(rate);
@@ -119,47 +111,11 @@ namespace DominoesHost.Scenes
             Tint(rate);
             Tint(later);
 
-            // The game asks for a rating when it is won (GameEventExposer: the game area's, else one here).
-            var games = Resources.FindObjectsOfTypeAll<GameEventExposer>().FirstOrDefault() ?? Add<GameEventExposer>(rater);
+            // The game asks for a rating when it is won (the game area's GameEventExposer).
+            var games = Resources.FindObjectsOfTypeAll<GameEventExposer>().First();
             var onWin = Add<EventExposer>(rater);
             Set(onWin, "targetSource", games, "eventName", nameof(GameEventExposer.OnGameWon));
             Listen(onWin.OnEventFired, displayer, nameof(BasicRaterDisplayer.TryShowRater));
-        }
-
-        /// <summary>The game screen's log of notifications, the AI's pop-up notice and the debug tester.</summary>
-        private static void BuildNotifications(Transform gameScreen)
-        {
-            var configs = Asset<NotificationConfigs>("NotificationConfigs");
-            var log = Ui("NotificationLog", gameScreen, true, new Vector2(800, 120));
-            var logger = Add<NotificationLogger>(log);
-            var entry = Ui("LogNotification", log);
-            var logDisplayer = Add<LogNotificationDisplayer>(entry);
-            logDisplayer.canvasGroup = Add<CanvasGroup>(entry);
-            logDisplayer.textObject = Text(entry, "Text", "");
-            logDisplayer.displayerConfigs = configs;
-
-            var ai = Ui("AiNotification", gameScreen, true, new Vector2(600, 120));
-            var popUp = Add<PopUpNotificationDisplayer>(ai);
-            popUp.canvasGroup = Add<CanvasGroup>(ai);
-            popUp.textObject = Text(ai, "Text", "");
-            popUp.displayerConfigs = configs;
-            Set(popUp, "moveVector", new Vector2(0, 150));
-            var simple = Add<SimpleNotification>(ai);
-            Set(simple, "notificationDisplayer", popUp);
-
-            var notifications = Add<InGameNotifications>(Ui("InGameNotifications", gameScreen));
-            Set(notifications, "notificationLogger", logger, "aiSimpleNotification", simple,
-                "notificationValues", Asset<NotificationValues>("NotificationValues"));
-
-            var tester = Ui("Tester", gameScreen);
-            var game = Add<GameTester>(tester);
-            var buttons = Ui("TesterButtons", tester);
-            var remove = Button(buttons, "RemoveTile", "Remove deck tile");
-            Listen(remove.onClick, game, nameof(GameTester.RemoveTileFromDeck));
-            var points = Button(buttons, "AddPoint", "+1 point");
-            Listen(points.onClick, game, nameof(GameTester.IncreasePlayerScore));
-            Set(game, "testerBtns", buttons.gameObject, "deck", gameScreen.GetComponentInChildren<Dominoes.Gameplay.Deck>(true),
-                "deckTilesAmount", Text(buttons, "DeckTiles", ""), "notificationLogger", logger);
         }
 
         /// <summary>A panel-coloured (main screen: background-coloured) image behind the other children.</summary>
@@ -182,18 +138,5 @@ namespace DominoesHost.Scenes
         }
 
         private static ColorKey Key(string name) => Asset<ColorKey>("ColorKeys/" + name);
-
-        /// <summary>The first descendant with that name.</summary>
-        private static Transform Child(Transform parent, string name)
-        {
-            foreach (var t in parent.GetComponentsInChildren<Transform>(true))
-            {
-                if (t.name == name && t != parent)
-                {
-                    return t;
-                }
-            }
-            throw new System.ArgumentException($"no '{name}' under '{parent.name}'");
-        }
     }
 }

@@ -14,8 +14,7 @@ namespace DominoesHost.Scenes
 {
     /// <summary>
     /// The Gameplay scene, loaded additively by the splash: camera over the board, the UI canvas
-    /// (main screen, create-game popup, game screen) and the game objects. A skeleton so far: later
-    /// work completes the game screen, the popups and the prefabs.
+    /// (main screen, create-game popup, game screen) and the game objects.
     /// </summary>
     public static partial class GameplayScene
     {
