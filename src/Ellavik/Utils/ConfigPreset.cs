@@ -3,8 +3,7 @@ using System;
 namespace Ellavik.Utils
 {
     /// <summary>
-    /// One config with its development and production variants, chosen by ConfigPresets' apply
-    /// mode.
+    /// An entry of ConfigPresets' list; nothing reads its contents.
     /// </summary>
     [Serializable]
     public class ConfigPreset
