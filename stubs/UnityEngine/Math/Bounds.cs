@@ -12,16 +12,6 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
         public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
-        public Vector3 min { get => center - extents; set => SetMinMax(value, max); }
-        public Vector3 max { get => center + extents; set => SetMinMax(min, value); }
-
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            extents = (max - min) * 0.5f;
-            center = min + extents;
-        }
-
-        public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
 
         public override string ToString() => string.Format("Center: {0}, Extents: {1}", center, extents);
     }
