@@ -17,10 +17,6 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        [SerializeField] private AudioClip m_Clip;
-        public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-
-        public void Play() { if (m_Clip != null) Console.WriteLine("[Sound] " + m_Clip.name); }
         public void PlayOneShot(AudioClip clip) { if (clip != null) Console.WriteLine("[Sound] " + clip.name); }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentInParent<T>(includeInactive);
@@ -49,8 +48,6 @@ namespace UnityEngine
         internal bool m_Awakened, m_OnEnabled, m_Started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
-        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine, null);
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, null, routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
         public static void print(object message) => Debug.Log(message);

@@ -10,10 +10,7 @@ namespace UnityEngine
         public static bool isDebugBuild => StandIn.Engine.DevelopmentBuild;
 
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
 
@@ -21,8 +18,6 @@ namespace UnityEngine
         {
             Application.Report(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception, exception.ToString());
         }
-
-        public static void LogException(Exception exception, Object context) => LogException(exception);
 
         /// <summary>Draws in the Scene view only: nothing to do here.</summary>
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -25,7 +25,6 @@ namespace UnityEngine
             if (!pressed && s_Held.Remove(key)) s_PendingUp.Add(key);
         }
 
-        public static bool GetKey(KeyCode key) => s_Held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
 

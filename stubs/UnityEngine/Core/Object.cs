@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Object: fake-null after destroy, Destroy, Instantiate, Find.
-using System;
-using System.Collections.Generic;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -49,11 +47,6 @@ namespace UnityEngine
             Engine.MoveToDontDestroyOnLoad(go.transform.root.gameObject);
         }
 
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, default, default);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, true, position, rotation);
-
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Instantiate(original, null, true, position, rotation);
@@ -64,19 +57,6 @@ namespace UnityEngine
         {
             foreach (var o in Engine.FindActive(typeof(T))) return (T)o;
             return null;
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var o in Engine.FindActive(type)) return o;
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in Engine.FindActive(typeof(T))) list.Add((T)o);
-            return list.ToArray();
         }
     }
 }

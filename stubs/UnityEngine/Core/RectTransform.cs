@@ -71,17 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 offsetMax
-        {
-            get => m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot);
-            set
-            {
-                var offset = value - offsetMax;
-                m_SizeDelta += offset;
-                m_AnchoredPosition += Vector2.Scale(offset, m_Pivot);
-            }
-        }
-
         /// <summary>World corners: bottom-left, top-left, top-right, bottom-right.</summary>
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {

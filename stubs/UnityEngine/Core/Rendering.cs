@@ -58,6 +58,5 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
         public void Play() => m_Playing = true;
-        public void Stop() => m_Playing = false;
     }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's EventSystem: the current one and the pointer-over-UI answer the host gives.
+// Stand-in for Unity's EventSystem: the current one and the pointer-over-UI answer (no pointer is over UI).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -12,19 +12,6 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject(int pointerId)
         {
             return pointersOverUI.Contains(pointerId);
-        }
-
-        /// <summary>Host: whether the given pointer (touch fingerId, -1 for the mouse) is over a UI object.</summary>
-        public void SetPointerOverGameObject(int pointerId, bool over)
-        {
-            if (over)
-            {
-                pointersOverUI.Add(pointerId);
-            }
-            else
-            {
-                pointersOverUI.Remove(pointerId);
-            }
         }
 
         private void OnEnable()

@@ -3,17 +3,15 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public Touch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition = default)
+        public Touch(int fingerId, Vector2 position, TouchPhase phase)
         {
             this.fingerId = fingerId;
             this.position = position;
             this.phase = phase;
-            this.deltaPosition = deltaPosition;
         }
 
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 }

@@ -18,7 +18,7 @@ namespace UnityEngine.StandIn
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = owner, m_Routine = routine };
+            var c = new Coroutine { m_Owner = owner };
             c.m_Stack.Push(routine);
             s_All.Add(c);
             Advance(c);
@@ -78,12 +78,6 @@ namespace UnityEngine.StandIn
         {
             c.m_Done = true;
             s_All.Remove(c);
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine coroutine, IEnumerator routine)
-        {
-            foreach (var c in s_All.ToArray())
-                if (c.m_Owner == (object)owner && ((coroutine != null && c == coroutine) || (routine != null && c.m_Routine == routine))) Finish(c);
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -112,7 +112,6 @@ namespace UnityEngine.StandIn
             if (s_Phase != 0) throw new InvalidOperationException("Engine.Frame called from inside a frame");
             Time.frameCount++;
             s_Time += deltaTime;
-            Time.time = (float)s_Time;
             Time.deltaTime = deltaTime;
             Time.unscaledDeltaTime = deltaTime;
             Time.realtimeSinceStartup += deltaTime;
@@ -162,7 +161,7 @@ namespace UnityEngine.StandIn
             Coroutines.Clear();
             Assets.Clear();
             s_Time = 0;
-            Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+            Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
             s_PrefsPath = null;
             DevelopmentBuild = false;
