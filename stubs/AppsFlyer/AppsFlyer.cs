@@ -16,7 +16,6 @@ namespace AppsFlyerSDK
 		/// <summary>Raised by startSDK with the install's conversion data (key "af_status").</summary>
 		public static event Action<Dictionary<string, object>> OnConversionDataSuccess;
 
-		public static string DevKey { get; private set; }
 		public static string AppId { get; private set; }
 		public static bool IsStarted { get; private set; }
 		public static bool? IsAnonymized { get; private set; }
@@ -24,7 +23,6 @@ namespace AppsFlyerSDK
 
 		public static void initSDK(string devKey, string appId)
 		{
-			DevKey = devKey;
 			AppId = appId;
 			Console.WriteLine($"[AppsFlyer] initSDK: app '{appId}'");
 		}

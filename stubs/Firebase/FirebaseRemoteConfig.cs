@@ -27,9 +27,6 @@ namespace Firebase.RemoteConfig
 		private Dictionary<string, string> active = new Dictionary<string, string>();
 		private bool fetchedPending;
 
-		/// <summary>The cache expiration given to the last fetch (recorded only: every fetch reads the file; caching is the caller's).</summary>
-		public TimeSpan? LastCacheExpiration { get; private set; }
-
 		private FirebaseRemoteConfig() { }
 
 		/// <summary>Reads the values file at the call and gives back a completed task. A missing or bad file fails the task.</summary>
@@ -37,8 +34,6 @@ namespace Firebase.RemoteConfig
 		{
 			return Done(new Task(() =>
 			{
-				lock (gate) LastCacheExpiration = cacheExpiration;
-
 				string file = ValuesFile;
 				Dictionary<string, string> values;
 				try
@@ -87,17 +82,6 @@ namespace Firebase.RemoteConfig
 		public IDictionary<string, ConfigValue> AllValues
 		{
 			get { lock (gate) return active.ToDictionary(p => p.Key, p => new ConfigValue(p.Value)); }
-		}
-
-		public IEnumerable<string> Keys
-		{
-			get { lock (gate) return active.Keys.ToArray(); }
-		}
-
-		/// <summary>An unknown key gives an empty value.</summary>
-		public ConfigValue GetValue(string key)
-		{
-			lock (gate) return new ConfigValue(active.TryGetValue(key, out string value) ? value : null);
 		}
 
 		private static Dictionary<string, string> ReadValues(string file)

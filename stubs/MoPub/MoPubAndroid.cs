@@ -20,8 +20,6 @@ public class MoPubAndroid : MoPubBase
 	/// <summary>Last consent given through PartnerApi; null while none was given.</summary>
 	public static bool? ConsentGranted { get; internal set; }
 
-	public static bool IsSdkInitialized => MoPubManager.SdkInitialized;
-
 	private MoPubAndroid() { }
 
 	public static class PartnerApi
