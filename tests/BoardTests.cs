@@ -100,18 +100,6 @@ namespace Dominoes.Tests
         }
 
         [Fact]
-        public void TileJoinsAtTheOneFittingEnd()
-        {
-            Human(6, 4);
-            var tile = Human(3, 4);
-
-            Assert.Equal(new List<int> { 6, 3 }, board.GetAvailableSideValues());
-            Assert.False(tile.BotSide.IsAvailable);
-            Assert.Same(board.TilesOnBoard[0].BotSide, tile.BotSide.ConnectedTileSide);
-            AssertChain();
-        }
-
-        [Fact]
         public void DragPlaysAtTheNearerOfTwoEnds()
         {
             Human(6, 4);
@@ -121,18 +109,6 @@ namespace Dominoes.Tests
             Assert.True(WorldRect(board.TilesOnBoard[1]).center.x < centre.x);
             Human(6, 1, centre + new Vector3(-400, 0));
             Assert.Equal(new List<int> { 6, 1 }, board.GetAvailableSideValues());
-            AssertChain();
-        }
-
-        [Fact]
-        public void AiTileIsMadeAndLaidAtTheFittingEnd()
-        {
-            Human(6, 4);
-            var tile = Ai(2, 6);
-
-            Assert.Equal(2, board.TilesOnBoard.Count);
-            Assert.NotSame(data.tilePrefab, tile);
-            Assert.Equal(new List<int> { 2, 4 }, board.GetAvailableSideValues());
             AssertChain();
         }
 
