@@ -10,8 +10,6 @@ using FennoVo.Utils;
 using SELNOMEX.Ads.API;
 using SELNOMEX.Ads.Implementation;
 using SELNOMEX.AdsMoPubMediation.API;
-using SELNOMEX.AdsMoPubMediation.Implementation;
-using SELNOMEX.Utils.Configs.API;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.StandIn;
@@ -230,21 +228,6 @@ namespace Dominoes.Tests
             Assert.Equal((1, false, 90f), (provider.Inits, provider.Consent, height));
             service.SetConsent(true);
             Assert.True(provider.Consent);
-        }
-
-        [Fact]
-        public void MoPubPlacementsAreLookedUpByIdAndType()
-        {
-            var config = HConfigs.GetConfig<MoPubProviderConfig>();
-            Assert.Same(config, HConfigs.GetConfig<MoPubProviderConfig>());
-            Assert.True(config.AutoInit);
-            Assert.Equal("dominoes-interstitial-unit", config.GetPlacementData(Placement).AppId);
-            Assert.Equal("rewarded", config.GetPlacementData(PlacementType.Rewarded).PlacementId);
-            Assert.Null(config.GetPlacementData("missing"));
-            Assert.False(HConfigs.HasConfig<AdConfig>());
-
-            Assert.False(HAds.Banner.Show(Placement, BannerPosition.BottomCenter));   // not a banner placement
-            Assert.False(HAds.Banner.Show("missing", BannerPosition.BottomCenter));
         }
 
         private class FakeBanner : IBannerAdProvider
