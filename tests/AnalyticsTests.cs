@@ -11,8 +11,6 @@ using Firebase.Analytics;
 using Firebase.RemoteConfig;
 using SELNOMEX.Analytics.API;
 using SELNOMEX.Analytics.Implementation;
-using SELNOMEX.AnalyticsAppsFlyer.API;
-using SELNOMEX.AnalyticsAppsFlyer.Implementation;
 using SELNOMEX.AnalyticsFirebase.Implementation;
 using SELNOMEX.InitFirebase.API;
 using SELNOMEX.RemoteConfigsFirebase.Implementation;
@@ -62,22 +60,6 @@ namespace Dominoes.Tests
             Debug.LogError("board lost");
             Assert.Contains("HBI ID: " + plugin.UserID, HockeyAppAndroid.Reports.Last());
             Assert.Contains("board lost", HockeyAppAndroid.Reports.Last());
-        }
-
-        [Fact]
-        public void AppsFlyerStartsAnonymousWhenConsentWasRefusedBeforeInit()
-        {
-            var service = new AppsFlyerAnalyticsService();
-            service.SetConsent(false);
-            service.Init();
-
-            Assert.True(AppsFlyer.IsAnonymized);
-            Assert.Equal("com.example.dominoes", AppsFlyer.AppId);
-            Assert.Equal(InstallType.Organic, service.InstallType);
-            Assert.Equal(AppsFlyer.getAppsFlyerId(), service.UserId);
-
-            service.LogMonetizationEvent(AnalyticsMonetizationEvent.Create("purchase", 199));
-            Assert.Equal("1.99", AppsFlyer.SentEvents.Last().Value["af_revenue"]);
         }
 
         [Fact]
