@@ -1,9 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using DominoesHost;
 using Dominoes.UI;
-using Ellavik.Ads;
 using Ellavik.i18n;
 using Ellavik.Interaction.PlayerPrefStorageSys.DefaultsManagement;
 using Ellavik.Utils;
@@ -165,20 +166,33 @@ namespace Dominoes.Tests
         }
 
         [Fact]
-        public void SplashAdOnlyAfterThresholdAndStoredOnCompletion()
+        public void SplashAdShowsFromTheSecondStartAndNotAgainWithinTheThreshold()
         {
-            Launch();
-            int recent = Now - 60;
-            PlayerPrefs.SetInt("SplashAdTimestamp", recent);
+            var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            var shown = new List<string>();
+            void Start()
+            {
+                NewProcess.Start();
+                Program.Start(Program.ResourcesFolder(), prefs);
+                MoPubManager.OnInterstitialShownEvent += shown.Add;
+                Engine.Wait(1.5f);
+            }
+
+            Start();
+            Named("Accept").GetComponent<Button>().onClick.Invoke();
             Engine.Wait(1.5f);
             Assert.True(InGame);
-            Assert.Equal(recent, PlayerPrefs.GetInt("SplashAdTimestamp"));
+            Assert.False(PlayerPrefs.HasKey("SplashAdTimestamp"));
 
-            Launch();
-            PlayerPrefs.SetInt("SplashAdTimestamp", Now - 3601);
-            Engine.Wait(1f);
-            UnityEngine.Object.FindObjectOfType<InterstitialDisplayer>().OnCompleted.Invoke("test");
+            Start();
+            Assert.True(InGame);
+            Assert.Equal(new[] { "dominoes-splash-unit" }, shown);
             Assert.InRange(PlayerPrefs.GetInt("SplashAdTimestamp"), Now - 5, Now);
+
+            Start();
+            Assert.True(InGame);
+            Assert.Single(shown);
+            File.Delete(prefs);
         }
     }
 }
