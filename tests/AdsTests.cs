@@ -6,7 +6,6 @@ using DominoesHost.Scenes;
 using Ellavik.Ads;
 using Ellavik.Interaction;
 using Ellavik.Utils;
-using FennoVo.Utils;
 using SELNOMEX.Ads.API;
 using SELNOMEX.Ads.Implementation;
 using SELNOMEX.AdsMoPubMediation.API;
@@ -58,35 +57,6 @@ namespace Dominoes.Tests
 
         private static InterstitialDisplayer Interstitial(AdConfig config, params UnityEngine.Object[] blockers) =>
             With(new GameObject("Ad").AddComponent<InterstitialDisplayer>(), "config", config, "blockers", Blockers(blockers));
-
-        [Fact]
-        public void BannerShowsMovesTheBoardAreaAndGivesWayToABlockingPopup()
-        {
-            var canvas = Build.Canvas("Canvas");
-            canvas.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
-            var area = Build.Ui("GameScreen", canvas);
-            var popup = Build.Ui("Popup", canvas, false).gameObject.AddComponent<VisibilityAdBlocker>();
-            var go = new GameObject("Banner");
-            With(go.AddComponent<BannerDisplayer>(), "config", Build.Asset<AdConfig>(GameplayScene.BannerAdConfig),
-                "showOnStart", true, "blockers", Blockers(popup));
-            go.AddComponent<BannerDisplayManager>();
-            With(go.AddComponent<BoardAreaControl>(), "canvasScaler", canvas.GetComponent<CanvasScaler>(), "boardRect", area);
-
-            Engine.Wait(0.2f);
-            Assert.True(MoPubAndroid.IsBannerShown("dominoes-banner-unit"));
-            Assert.Equal(130f, BannerDisplayer.CurrentBannerHeight, 3);   // 50 dp at 420 dpi
-            Assert.Equal(130f, area.offsetMin.y, 3);
-
-            popup.gameObject.SetActive(true);
-            Engine.Wait(0.2f);
-            Assert.False(MoPubAndroid.IsBannerShown("dominoes-banner-unit"));
-            Assert.Equal(0f, area.offsetMin.y);
-
-            popup.gameObject.SetActive(false);
-            Engine.Wait(0.2f);
-            Assert.True(MoPubAndroid.IsBannerShown("dominoes-banner-unit"));
-            Assert.Equal(130f, area.offsetMin.y, 3);
-        }
 
         [Fact]
         public void FailedBannerLoadsAreRetriedThenReported()

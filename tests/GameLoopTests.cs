@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,6 +8,7 @@ using Dominoes.Gameplay;
 using DominoesHost;
 using DominoesHost.Scenes;
 using Gameplay;
+using SELNOMEX.AdsMoPubMediation.API;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -29,6 +31,8 @@ namespace Dominoes.Tests
             Program.SetScreen(true);
             Program.RegisterScenes();
             Build.Asset<DefaultsStorage>(Assets.DefaultsStorage);
+            HAdsMoPubMediation.Init();   // the ads SDK is up before Gameplay loads, as after the splash
+            Engine.Frame();
             Engine.LoadScene(GameplayScene.Name);
             commands.Settle(1f);
             GameEventExposer.OnAnyPlayerTurnSkip += CountSkip;
@@ -225,6 +229,30 @@ namespace Dominoes.Tests
             Assert.Equal(7, Game.HumanPlayer.tiles.Count);
             Assert.True(Live.Find<Dominoes.UI.GameScreen>().Any());
             Assert.False(Live.Find<Dominoes.UI.MainScreen>().Any());
+        }
+
+        [Fact]
+        public void BannerShowsUnderTheGameGivesWayToTheRoundEndAndTheSecondContinueShowsAnInterstitial()
+        {
+            var shown = new List<string>();
+            MoPubManager.OnInterstitialShownEvent += shown.Add;
+            bool Banner() => MoPubAndroid.IsBannerShown("dominoes-banner-unit");
+            float Area() => ((RectTransform)Live.Find<Dominoes.UI.GameScreen>().First().transform).offsetMin.y;
+            Assert.True(Banner());
+            Start("allfives");
+            Assert.Equal(130f, Area(), 3);          // the game area sits above the 50 dp banner (420 dpi)
+
+            Arrange(new[] { 0, 0 }, new[] { 6, 6, 5, 4 });
+            Run("tap 1", "wait 60");
+            Assert.False(Banner());                 // the round-end popup blocks it
+            Assert.Equal(0f, Area());
+            Run("click continue");
+            Assert.True(Banner());
+            Assert.Empty(shown);                    // past the delays, but RoundAdConfig skips the first request
+
+            Arrange(new[] { 0, 0 }, new[] { 6, 6, 5, 4 });
+            Run("tap 1", "wait 15", "click continue");
+            Assert.Equal(new[] { "dominoes-interstitial-unit" }, shown);
         }
     }
 }
