@@ -9,6 +9,8 @@ using Ellavik.Utils;
 using SELNOMEX.Ads.API;
 using SELNOMEX.Ads.Implementation;
 using SELNOMEX.AdsMoPubMediation.API;
+using SELNOMEX.AdsMoPubMediation.Implementation;
+using SELNOMEX.Utils.Configs.API;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.StandIn;
@@ -78,6 +80,23 @@ namespace Dominoes.Tests
             Assert.Equal(4, failures);   // the load and MaxFetchRetries retries, a second apart
             Assert.Equal(1, finalized);
             Assert.Equal(0f, BannerDisplayer.CurrentBannerHeight);
+        }
+
+        [Fact]
+        public void HideTakesDownTheBannerOfTheShownPlacement()
+        {
+            NewProcess.Start();
+            Engine.ResourcesPath = Program.ResourcesFolder();
+            HConfigs.GetConfig<MoPubProviderConfig>().AdPlacementData.Add(With(new AdPlacementData(),
+                "appId", With(new ApplicationIdentifier(), "value", "top-unit"), "placementId", "top", "placementType", PlacementType.Banner));
+            HAdsMoPubMediation.Init();
+            Engine.Wait(0.1f);
+
+            Assert.True(HAds.Banner.Show("top", BannerPosition.TopCenter));
+            Engine.Wait(0.1f);
+            Assert.True(MoPubAndroid.IsBannerShown("top-unit"));
+            HAds.Banner.Hide();
+            Assert.False(MoPubAndroid.IsBannerShown("top-unit"));
         }
 
         [Fact]
@@ -175,6 +194,18 @@ namespace Dominoes.Tests
             again.isOn = true;
             again.gameObject.AddComponent<AdConsentMediator>();
             Assert.False(again.isOn);
+        }
+
+        [Fact]
+        public void ProviderInitializedReachesHandlersAddedAfterInit()
+        {
+            NewProcess.Start();
+            Engine.ResourcesPath = Program.ResourcesFolder();
+            HAdsMoPubMediation.Init();
+            bool initialized = false;
+            HAdsMoPubMediation.OnProviderInitialized += () => initialized = true;
+            Engine.Wait(0.1f);
+            Assert.True(initialized);
         }
 
         [Fact]

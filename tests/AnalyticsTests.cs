@@ -101,6 +101,21 @@ namespace Dominoes.Tests
         }
 
         [Fact]
+        public void FirebaseLogsAnEventWithANullValue()
+        {
+            var service = new FirebaseAnalyticsService();
+            service.Init();
+            FramesUntil(() => HInitFirebase.IsInitialized);
+
+            var e = new SELNOMEX.Analytics.API.AnalyticsEvent("round_won");
+            e.EventData["score"] = 15;
+            e.EventData["mode"] = null;
+            service.LogEvent(e);
+
+            Assert.Equal("round_won", FirebaseAnalytics.LoggedEvents.Last().Name);
+        }
+
+        [Fact]
         public void RemoteValuesOverwriteAConfigAndAreCachedUntilTheyExpire()
         {
             string file = Path.GetTempFileName();

@@ -61,15 +61,13 @@ namespace SELNOMEX.AdsMoPubMediation.API
         private static void InstallProvider()
         {
             moPubProvider = new MoPubProvider();
-            // This copies the handlers subscribed so far; handlers added to OnProviderInitialized
-            // after this line are not forwarded.
-            moPubProvider.OnProviderInitialized += OnProviderInitialized;
+            moPubProvider.OnProviderInitialized += () => OnProviderInitialized?.Invoke();
 
             var interstitialProvider = new MoPubInterstitialProvider(moPubProvider);
             var rewardedProvider = new MoPubRewardedProvider(moPubProvider);
 
-            interstitialProvider.OnInterstitialExpired += OnInterstitialExpired;
-            rewardedProvider.OnRewardedExpired += OnRewardedExpired;
+            interstitialProvider.OnInterstitialExpired += data => OnInterstitialExpired?.Invoke(data);
+            rewardedProvider.OnRewardedExpired += data => OnRewardedExpired?.Invoke(data);
 
             HAds.Interstitial.RegisterAdProvider(interstitialProvider);
             HAds.Rewarded.RegisterAdProvider(rewardedProvider);

@@ -22,6 +22,7 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         private readonly float dpToPxScaleFactor;
         private float bannerHeight;
+        private AdPlacementData shownData;
 
         public MoPubBannerProvider(MoPubProvider baseProvider) : base(baseProvider)
         {
@@ -64,6 +65,7 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
                 return false;
             }
 
+            shownData = data;
             // The banner must be created before it can be shown.
             MoPubAndroid.CreateBanner(data.AppId, position.ToMoPubBannerPosition());
             MoPubAndroid.ShowBanner(data.AppId, true);
@@ -72,9 +74,8 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public void Hide()
         {
-            // Hide acts only on the default banner placement, whatever placement id was passed to
-            // Show.
-            AdPlacementData data = config.GetPlacementData(PlacementType);
+            // Hide acts on the placement last shown, or the default banner placement before any Show.
+            AdPlacementData data = shownData ?? config.GetPlacementData(PlacementType);
             if (data == null || !IsSdkInitialized)
             {
                 return;

@@ -139,7 +139,7 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
                 }
                 else
                 {
-                    Debug.LogError($"[{logPrefix}] Incorrect type: {dataEntry.Value.GetType()}.");
+                    Debug.LogError($"[{logPrefix}] Incorrect type: {dataEntry.Value?.GetType()}.");
                 }
                 i++;
             }
