@@ -35,10 +35,11 @@ namespace SRF
             string sign = (i < 0 ? "-" : "");
             // Specify the size of input
             double readbleNum = (i < 0 ? -i : i);
+            // From here on i is the absolute value; the sign is added back to the output.
+            i = (i < 0 ? -i : i);
             // Determine the suffix and readable value
             string suffix;
-            // Thresholds are powers of two from 2^60 down to 2^10 and test i, not its absolute
-            // value, so any negative input falls to the byte branch.
+            // Thresholds are powers of two from 2^60 down to 2^10.
             if (i >= 0x1000000000000000) // Exabyte
             {
                 suffix = "EB";

@@ -145,10 +145,13 @@ namespace Ellavik.Ads {
         private void HandleFetch(IAdCallbackData data) {
             HAds.Interstitial.OnFetched -= HandleFetch;
 
-            // fetchCount never resets, so retries are limited across the object's lifetime, not
+            // fetchCount restarts once a fetch loads or its retries run out, so the limit applies
             // per fetch attempt.
             if (data.Result == AdResult.Failed && fetchCount <= config.MaxFetchRetries) {
                 Fetch();
+            }
+            else {
+                fetchCount = 0;
             }
         }
 

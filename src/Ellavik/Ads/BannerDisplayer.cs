@@ -43,8 +43,8 @@ namespace Ellavik.Ads
             if (!TryShow()) return;
 
             currentPosition = position;
-            // Subscribed on every call and removed only in Hide, so repeated shows without a hide
-            // attach Retry more than once.
+            // Removed first, so repeated shows without a hide attach Retry only once.
+            HAds.Banner.OnFailed -= Retry;
             HAds.Banner.OnFailed += Retry;
             if (!HAds.Banner.Show(this.config.PlacementID, currentPosition))
             {
@@ -93,6 +93,7 @@ namespace Ellavik.Ads
             HAds.Banner.OnShown -= FinishFading;
             HAds.Banner.OnShown -= Finalize;
             HAds.Banner.OnClicked -= HandleClick;
+            HAds.Banner.OnFailed -= Retry;
         }
 
         private void HandleClick(IBannerCallbackData data) { HandleClick(); }

@@ -17,10 +17,10 @@ namespace Ellavik.Ads
         public static event Action OnAfterShow = () => { };
 
         /// <summary>
-        /// Static so OnBeforeShow fires once per show attempt even when the retry path calls
-        /// ShowIfAble later.
+        /// Kept per displayer so OnBeforeShow fires once per show attempt even when the retry path
+        /// calls ShowIfAble later.
         /// </summary>
-        public static bool beforeShowCalled = false;
+        public bool beforeShowCalled = false;
 
         private bool awaitsDelayedFetch;
 
@@ -121,7 +121,8 @@ namespace Ellavik.Ads
             else
             {
                 // Ends the fade and reports failure; FinalizeInterstitial then removes listeners
-                // and resets beforeShowCalled.
+                // and resets beforeShowCalled. The timeout then has nothing left to do.
+                awaitsDelayedFetch = false;
                 FinishFading();
                 Finalize(true, null);
                 FinalizeInterstitial();

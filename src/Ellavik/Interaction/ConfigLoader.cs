@@ -59,5 +59,12 @@ namespace Ellavik.Interaction
             
             OnLoadingEnded.Invoke();
         }
+
+        private void OnDestroy()
+        {
+            HRemoteConfigs.OnInitComplete -= HRemoteConfigs.Fetch;
+            HRemoteConfigs.OnFetchComplete -= HandleFetch;
+            HRemoteConfigs.OnFetchFail -= HandleFetch;
+        }
     }
 }

@@ -8,11 +8,13 @@ namespace Ellavik.Interaction.BackButton
 		{
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-				var playerObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-				// The activity is only moved to the background, not finished; other platforms do
-				// nothing.
-				playerObject.Call<bool>("moveTaskToBack", true);
+				using (var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				using (var playerObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				{
+					// The activity is only moved to the background, not finished; other platforms do
+					// nothing.
+					playerObject.Call<bool>("moveTaskToBack", true);
+				}
 			}
 		}
 		

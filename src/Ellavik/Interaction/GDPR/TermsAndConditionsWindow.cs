@@ -51,6 +51,11 @@ namespace Ellavik.Interaction.GDPR
 		/// </summary>
 		private void OnValidate()
 		{
+			// Until the title and buttons are assigned there is nothing to preview.
+			if (titleText == null || acceptButton == null || closeButton == null)
+			{
+				return;
+			}
 			UpdateConfig();
 		}
 	}

@@ -223,6 +223,12 @@ namespace Ellavik.UUI.Colors
             entries.Clear();
             foreach (var colorEntry in list.ToArray())
             {
+                // An entry whose key is not assigned yet has nothing to be looked up by.
+                if (colorEntry.Key == null)
+                {
+                    continue;
+                }
+
                 entries.Add(colorEntry.Key, colorEntry);
             }
         }
