@@ -126,7 +126,9 @@ namespace Ellavik.Ads
             }
             HAds.Banner.OnFailed -= Retry;
 
-            // Reports a failed result with no provider once the retries run out.
+            // Reports a failed result with no provider once the retries run out; the next show
+            // starts its own count.
+            failCounter = 0;
             Finalize(true, null);
         }
     }
