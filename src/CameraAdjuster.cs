@@ -62,6 +62,12 @@ public class CameraAdjuster : MonoBehaviour
         OrientationManager.Instance.onOrientationChange += OnOrientationChange;
     }
 
+    private void OnDestroy()
+    {
+        GameEventExposer.OnRoundStarted -= ResetCamera;
+        OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
+    }
+
     /// <summary>
     /// Grows the stored bounds and never shrinks them, so the box covers every tile since the last
     /// reset.

@@ -152,6 +152,12 @@ public class DeckManager : MonoBehaviour
         canvas = UIController.Instance.GetCanvas();
     }
 
+    void OnDestroy()
+    {
+        GameEventExposer.OnRoundEnded -= OnRoundEnded;
+        OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
+    }
+
     private void OnOrientationChange(bool obj)
     {
         // An open pile is snapped to the new screen centre with no animation.

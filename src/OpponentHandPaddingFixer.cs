@@ -17,6 +17,11 @@ public class OpponentHandPaddingFixer : MonoBehaviour
         GameEventExposer.OnGameStarted += Init;
     }
 
+    void OnDestroy()
+    {
+        GameEventExposer.OnGameStarted -= Init;
+    }
+
     private void Init()
     {
         hLayout = GetComponent<HorizontalLayoutGroup>();

@@ -189,6 +189,24 @@ namespace Dominoes.Tests
         }
 
         [Fact]
+        public void AGameplaySceneLoadedAgainPlaysItsRoundToTheEnd()
+        {
+            // The first scene is left with the deck open for the human to draw.
+            Start("draw");
+            Arrange(new[] { 0, 0, 6, 6 }, new[] { 0, 1, 5, 5 }, 1, 2);
+            Run("tap 1", "wait 1");
+            Engine.LoadScene(GameplayScene.Name);
+            commands.Settle(1f);
+
+            Start("allfives");
+            Arrange(new[] { 0, 0 }, new[] { 6, 6, 5, 4 });
+            Run("tap 1", "wait 15");
+
+            Assert.Equal(GameEndStatusEnum.ROUND_WON, GameEndStatus.EndStatus);
+            Assert.Equal(20, Game.HumanPlayer.TotalPoints);
+        }
+
+        [Fact]
         public void ReachingMaxPointsEndsTheGame()
         {
             Start("draw");
