@@ -23,6 +23,11 @@ public class ToggleOnOrientationChange : MonoBehaviour
         
     }
 
+    private void OnDestroy()
+    {
+        OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
+    }
+
     private void OnOrientationChange(bool obj)
     {
         CheckOrientatoin();

@@ -35,6 +35,12 @@ namespace Dominoes.Gameplay
             IsVisible = true;
         }
 
+        private void OnDestroy()
+        {
+            DeckManager.OnDeckOpenCalled -= OnDeckOpenCalled;
+            DeckManager.OnDeckCloseCalled -= OnDeckCloseCalled;
+        }
+
         private void OnClick()
         {
             GameManager.Instance.HumanPlayer.PlayerInputsTileDraw();

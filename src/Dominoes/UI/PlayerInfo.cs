@@ -47,8 +47,12 @@ namespace Dominoes.UI
                 name.text = playerName;
             };
 
+            // Init runs at every new game, so the panel's own handlers are removed before adding
+            // them again.
+            GameEventExposer.OnRoundEnded -= ResetTiles;
             GameEventExposer.OnRoundEnded += ResetTiles;
 
+            OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
             OrientationManager.Instance.onOrientationChange += OnOrientationChange;
             UpdateTileAnimStartPos(player);
 
@@ -57,6 +61,12 @@ namespace Dominoes.UI
             SetTilesCount(player.tiles.Count);
             player.ResetRoundScore();
             player.ResetTotalScore();
+        }
+
+        private void OnDestroy()
+        {
+            GameEventExposer.OnRoundEnded -= ResetTiles;
+            OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
         }
 
         /// <summary>
