@@ -47,8 +47,8 @@ namespace Dominoes.UI
             currentOrientation = Screen.orientation;
             UpdateBanner();
             
-            // Runs through a shared coroutine runner and never ends, so the loop keeps polling
-            // after this object is destroyed.
+            // Runs through a shared coroutine runner that outlives this object, so the loop ends
+            // itself once this object is destroyed.
             CoroutineManager.StartCoroutine(CheckForOrientationChange());
         }
 
@@ -60,6 +60,8 @@ namespace Dominoes.UI
             while (true)
             {
                 yield return new WaitForSeconds(CHECK_INTERVAL);
+                if (this == null)
+                    yield break;
                 if (Screen.orientation != currentOrientation)
                 {
                     UpdateBanner();

@@ -100,9 +100,11 @@ namespace Dominoes.UI.Utils
         private void SetAutorotate()
         {
             using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject obj_Resolver = obj_Activity.Call<AndroidJavaObject>("getContentResolver"))
+            using (AndroidJavaClass cls_Settings = new AndroidJavaClass("android.provider.Settings$System"))
             {
-                AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-                int accelerometerRotation = new AndroidJavaClass("android.provider.Settings$System").CallStatic<int>("getInt", obj_Activity.Call<AndroidJavaObject>("getContentResolver"), "accelerometer_rotation", 0);
+                int accelerometerRotation = cls_Settings.CallStatic<int>("getInt", obj_Resolver, "accelerometer_rotation", 0);
                 Debug.Log("accelerometer_rotation = " + accelerometerRotation);
 
                 Screen.autorotateToLandscapeLeft = accelerometerRotation == 1;
