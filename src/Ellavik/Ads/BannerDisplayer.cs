@@ -119,6 +119,8 @@ namespace Ellavik.Ads
             while (failCounter <= config.MaxFetchRetries)
             {
                 yield return wait;
+                // The runner outlives this object; a destroyed displayer stops retrying.
+                if (this == null) { yield break; }
                 HAds.Banner.OnFailed -= Retry;
                 HAds.Banner.OnFailed += Retry;
                 if (HAds.Banner.Show(config.PlacementID, currentPosition)) { yield break; }
