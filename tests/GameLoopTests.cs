@@ -109,6 +109,17 @@ namespace Dominoes.Tests
         }
 
         [Fact]
+        public void TheAiWeighsATileAfterWhichTheHumanCannotAnswer()
+        {
+            Start("draw");
+            Arrange(new[] { 6, 4, 1, 1 }, new[] { 4, 2, 4, 1 }, 3, 3);
+
+            Run("tap 1");
+
+            Assert.Equal("6|4 4|2", Board);
+        }
+
+        [Fact]
         public void AiDrawsUntilATileFits()
         {
             Start("draw");
@@ -229,6 +240,31 @@ namespace Dominoes.Tests
             Assert.Equal(7, Game.HumanPlayer.tiles.Count);
             Assert.True(Live.Find<Dominoes.UI.GameScreen>().Any());
             Assert.False(Live.Find<Dominoes.UI.MainScreen>().Any());
+        }
+
+        [Fact]
+        public void RotatingInTheAisTurnPointsTheHumansTilesToItsOwnPanel()
+        {
+            Start("block");
+            Arrange(new[] { 0, 0, 0, 3 }, new[] { 5, 5, 6, 6 });
+            Run("tap 1");
+            Assert.Equal(1, Game.CurrentTurnPlayerIndex);
+
+            Run("rotate");
+
+            var panel = ((List<Dominoes.UI.PlayerInfo>)Build.Get(Live.Find<Dominoes.UI.GameScreen>().First(), "playerInfos"))[0];
+            Assert.Same(Build.Get(panel, "tileStartPositionLandscape"), Game.HumanPlayer.TileStartPosition);
+        }
+
+        [Fact]
+        public void TheNextRoundShowsOnlyTheOpponentsNewTilesInLandscape()
+        {
+            Start("draw");
+            Arrange(new[] { 0, 0 }, new[] { 6, 6, 5, 4 });
+            Run("tap 1", "wait 15", "click continue");
+
+            var panel = ((List<Dominoes.UI.PlayerInfo>)Build.Get(Live.Find<Dominoes.UI.GameScreen>().First(), "playerInfos"))[1];
+            Assert.Equal(Game.AiPlayer.tiles.Count, ((Transform)Build.Get(panel, "tilesParentLandscape")).childCount);
         }
 
         [Fact]

@@ -184,8 +184,8 @@ namespace Gameplay
                 }
             }
             // Share of the opponent's playable tiles after which this player can still answer,
-            // e.g. 2 of 4 gives 0.5. With no playable tiles this is 0/0.
-            return nextPossible / possible;
+            // e.g. 2 of 4 gives 0.5; with no playable tiles it is 0.
+            return possible == 0 ? 0f : nextPossible / possible;
         }
 
         float PossibilityOfPlayerCantPutTile(Vector2Int tile, List<Vector2Int> possiblePlayerTiles, int playerTiles)

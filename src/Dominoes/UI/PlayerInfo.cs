@@ -28,6 +28,7 @@ namespace Dominoes.UI
 
         private List<GameObject> tiles = new List<GameObject>();
         private List<GameObject> tilesLandscape = new List<GameObject>();
+        private Player player;
 
         public event Action OnAddNewTile;
         public bool IsActive { get; set; }
@@ -39,6 +40,7 @@ namespace Dominoes.UI
         public void Init(Player player)
         {
             inactiveAvatar.gameObject.SetActive(false);
+            this.player = player;
 
             player.tilesChanged += SetTilesCount;
             player.UpdateTotalPoints += OnUpdateTotalPointsUpdate;
@@ -60,11 +62,13 @@ namespace Dominoes.UI
         }
 
         /// <summary>
-        /// Only forgets the objects without destroying them, so the next SetTilesCount starts
-        /// counting from zero.
+        /// Forgets the objects, so the next SetTilesCount starts counting from zero. The landscape
+        /// ones are destroyed; the portrait ones are left to the TileRevealer, which swaps them
+        /// for the revealed tiles and clears them before the next deal.
         /// </summary>
         public void ResetTiles()
         {
+            tilesLandscape.ForEach(Destroy);
             tiles.Clear();
             tilesLandscape.Clear();
         }
@@ -127,7 +131,7 @@ namespace Dominoes.UI
         }
 
         /// <summary>
-        /// Re-points the start anchor for every player except the one whose turn it is.
+        /// Re-points this panel's player's start anchor, unless it is that player's turn.
         /// </summary>
         private void OnOrientationChange(bool obj)
         {
@@ -135,7 +139,7 @@ namespace Dominoes.UI
 
             for (int i = 0; i < GameManager.Instance.Players.Count; i++)
             {
-                if (i == GameManager.Instance.CurrentTurnPlayerIndex) continue;
+                if (i == GameManager.Instance.CurrentTurnPlayerIndex || players[i] != player) continue;
 
                 UpdateTileAnimStartPos(players[i]);
             }
