@@ -38,13 +38,10 @@ public class InGameNotifications : MonoBehaviour
             new FennoVo.InGameNotificationSystem.Notification(notificationValues.GameLocked));
     }
 
-    /// <summary>
-    /// Shows the game-locked notice, despite its name.
-    /// </summary>
     public void NotifyRoundingMultipleToFive()
     {
-        notificationLogger.Log(
-            new FennoVo.InGameNotificationSystem.Notification(notificationValues.GameLocked));
+        StartCoroutine(notificationLogger.Log(
+            new FennoVo.InGameNotificationSystem.Notification(notificationValues.RoundingMultipleOf5)));
     }
 
     public void Reset()

@@ -17,11 +17,12 @@ public class PopUpNotificationDisplayer : NotificationDisplayer
 
 	private void Awake()
 	{
-		// Without an anchor the object anchors to itself, so the pop-up returns to where it
-		// started.
+		// Without an anchor one is made where the object starts, so the pop-up returns there.
 		if (anchorPoint == null)
 		{
-			anchorPoint = gameObject.GetComponent<RectTransform>();
+			anchorPoint = new GameObject(name + "Anchor", typeof(RectTransform)).GetComponent<RectTransform>();
+			anchorPoint.SetParent(transform.parent, false);
+			anchorPoint.position = transform.position;
 			return;
 		}
 		// Snaps to the anchor so Hide's target matches the starting position.

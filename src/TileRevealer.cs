@@ -48,16 +48,16 @@ public class TileRevealer : MonoBehaviour
         // Tiles are swapped only after the panel reaches its closed height.
         panelRectTransform.DOSizeDelta(closedDeltaSize, closeAnimDuration).SetEase(closeEase).OnComplete(() => 
         {
-            // revealedTiles is not cleared here; only Reset clears it.
+            // Tiles of an earlier reveal are children of tilesParent and go with it.
+            revealedTiles.Clear();
             ClearActualTiles();
             InsertTiles();
 
             panelRectTransform.DOSizeDelta(openedDeltaSize, openAnimDuration).SetEase(openEase).SetDelay(delayInBtwn);
         });
 
-        // The wait leaves out delayInBtwn, so the coroutine resumes before the open ends. Example:
-        // 1 + 1 gives a 2 s wait, but the open ends at 2.5 s.
-        yield return new WaitForSeconds(closeAnimDuration + openAnimDuration);
+        // Waits for the close, the delay and the open. Example: 1 + 0.5 + 1 gives a 2.5 s wait.
+        yield return new WaitForSeconds(closeAnimDuration + delayInBtwn + openAnimDuration);
     }
 
     public IEnumerator SumUpPointsAnim()

@@ -5,9 +5,11 @@ using Dominoes.Gameplay;
 using Dominoes.UI;
 using Dominoes.UI.Utils;
 using DominoesHost;
+using FennoVo.InGameNotificationSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Dominoes.Tests
@@ -67,6 +69,64 @@ namespace Dominoes.Tests
             Assert.False(Shown<GameScreen>());
             host.Run("click resume");
             Assert.True(Shown<GameScreen>());
+        }
+
+        [Fact]
+        public void ASecondRevealBeforeResetSumsEachOpponentTileOnce()
+        {
+            var host = StartHost();
+            host.Run("click play");
+            host.Run("click draw");
+            host.Run("click start");
+            GameManager.Instance.AiPlayer.tiles.Clear();
+            GameManager.Instance.AiPlayer.tiles.AddRange(new[] { new Vector2Int(6, 6), new Vector2Int(5, 4) });
+            var revealer = Live.Find<GameScreen>().First().AiTileRevealer;
+            var score = (Text)DominoesHost.Scenes.Build.Get(Live.Find<FlyingPointsManager>().First(), "roundScoreText");
+            revealer.TestTileRevealer();
+            host.Run("wait 3");
+            revealer.TestTileRevealer();
+            host.Run("wait 3");
+
+            revealer.TestPointsSumUpAnim();
+            int most = 0;
+            for (int i = 0; i < 100; i++)
+            {
+                Engine.Wait(0.1f);
+                most = Math.Max(most, int.Parse(score.text));
+            }
+            Assert.Equal(21, most);
+        }
+
+        [Fact]
+        public void TheRoundingNoticeShowsItsOwnText()
+        {
+            var host = StartHost();
+            host.Run("click play");
+            host.Run("click start");
+            Live.Find<InGameNotifications>().First().NotifyRoundingMultipleToFive();
+            Engine.Wait(1f);
+            Assert.Contains(Live.Find<Text>(), t => t.text == "Points rounded to the nearest 5");
+        }
+
+        [Fact]
+        public void APopUpWithNoAnchorSlidesBackToWhereItStarted()
+        {
+            Engine.ResourcesPath = Program.ResourcesFolder();
+            var go = new GameObject("Popup", typeof(RectTransform));
+            go.SetActive(false);
+            var displayer = go.AddComponent<PopUpNotificationDisplayer>();
+            displayer.canvasGroup = go.AddComponent<CanvasGroup>();
+            displayer.displayerConfigs = Resources.Load<NotificationConfigs>("NotificationConfigs");
+            DominoesHost.Scenes.Build.Set(displayer, "moveVector", new Vector2(0, 100));
+            go.SetActive(true);
+            for (int i = 0; i < 2; i++)
+            {
+                displayer.Show();
+                Engine.Wait(1f);
+                displayer.Hide();
+                Engine.Wait(1f);
+            }
+            Assert.Equal(0f, go.transform.position.y, 3);
         }
 
         [Fact]
