@@ -47,7 +47,7 @@ public class GameplayStatistics : MonoBehaviour, IAnalyticsParameterValueProvide
 
 		providers.Add(timerKey, () =>
 		{
-			if (GameManager.Instance == null)
+			if (Timer.Instance == null)
 			{
 				return UNAVAILABLE;
 			}
