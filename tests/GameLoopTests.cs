@@ -80,6 +80,10 @@ namespace Dominoes.Tests
 
         private static string Board => string.Join(" ", Game.board.TilesOnBoard.Select(t => $"{t.ValueVector.x}|{t.ValueVector.y}"));
 
+        /// <summary>The game screen's panel of player n (0 = the human).</summary>
+        private static Dominoes.UI.PlayerInfo Panel(int n) =>
+            ((List<Dominoes.UI.PlayerInfo>)Build.Get(Live.Find<Dominoes.UI.GameScreen>().First(), "playerInfos"))[n];
+
         [Fact]
         public void DealGivesSevenTilesEachAndTheAllFivesOpenerADouble()
         {
@@ -270,7 +274,7 @@ namespace Dominoes.Tests
 
             Run("rotate");
 
-            var panel = ((List<Dominoes.UI.PlayerInfo>)Build.Get(Live.Find<Dominoes.UI.GameScreen>().First(), "playerInfos"))[0];
+            var panel = Panel(0);
             Assert.Same(Build.Get(panel, "tileStartPositionLandscape"), Game.HumanPlayer.TileStartPosition);
         }
 
@@ -281,7 +285,7 @@ namespace Dominoes.Tests
             Arrange(new[] { 0, 0 }, new[] { 6, 6, 5, 4 });
             Run("tap 1", "wait 15", "click continue");
 
-            var panel = ((List<Dominoes.UI.PlayerInfo>)Build.Get(Live.Find<Dominoes.UI.GameScreen>().First(), "playerInfos"))[1];
+            var panel = Panel(1);
             Assert.Equal(Game.AiPlayer.tiles.Count, ((Transform)Build.Get(panel, "tilesParentLandscape")).childCount);
         }
 

@@ -38,10 +38,6 @@ namespace Dominoes.Tests
 
         private static bool Shown<T>() where T : Component => Live.Find<T>().Any();
 
-        /// <summary>
-        /// One game per test process: scene objects subscribe to static game events for the
-        /// app's lifetime (OpponentHandPaddingFixer never unsubscribes).
-        /// </summary>
         [Fact]
         public void ScreensSwitchAndADraggedTileDroppedOnTheHandReturnsToItsSlot()
         {
