@@ -10,7 +10,7 @@ using Dominoes.Utils;
 namespace Dominoes.Board
 {
     /// <summary>
-    /// One half-domino on the board, built from two TileSide children. Init must run before
+    /// One domino on the board, built from two TileSide children. Init must run before
     /// TileSides, ValueVector, AvailableSide or Value-by-side lookups are used, since TileSides is
     /// empty until then.
     /// </summary>
@@ -83,7 +83,7 @@ namespace Dominoes.Board
 
         public LineType LineType { get; set; }
 
-        public UnityEngine.Vector3 RotatedEulerAngle { get; set; }
+        public Vector3 RotatedEulerAngle { get; set; }
 
         public Tile3DEffects Effect3D => effect3D;
 
@@ -113,9 +113,9 @@ namespace Dominoes.Board
         /// </summary>
         public void SetPivot(Vector2 newPivot)
         {
-            Vector3 oldPivot = rectTransform.position;
+            Vector3 oldPosition = rectTransform.position;
             rectTransform.SetPivot(newPivot);
-            SetDirection(oldPivot, rectTransform.position);
+            SetDirection(oldPosition, rectTransform.position);
         }
 
         public PivotPoint GetBasePoint(LineType lineType)
@@ -225,13 +225,12 @@ namespace Dominoes.Board
         public PivotPoint GetConnectPoint(int value, TileSide tileSideToConnectTo)
         {
             if (IsFirst)
-                return new PivotPoint { Position = new Vector2(0.5f, 0.5f), IsBusy = false };
+                return new PivotPoint { Position = CenterPivot, IsBusy = false };
 
             if (IsDouble)
                 return DoubleConnectionPoints.Right;
 
-            var dd = AvailableSides.First(s => s.Value == value);
-            return dd.ConnectPoints.Up;
+            return AvailableSides.First(s => s.Value == value).ConnectPoints.Up;
         }
 
         public void SetTile()
@@ -371,7 +370,7 @@ namespace Dominoes.Board
         /// </summary>
         public void ResetPivot()
         {
-            SetPivot(new Vector2(0.5f, 0.5f));
+            SetPivot(CenterPivot);
         }
 
         public void ResetRotation()
@@ -391,10 +390,10 @@ namespace Dominoes.Board
         /// <summary>
         /// The debug line shows only in the Scene view, for 5 seconds.
         /// </summary>
-        private void SetDirection(Vector2 oldPivot, Vector2 newPivot)
+        private void SetDirection(Vector2 oldPosition, Vector2 newPosition)
         {
-            Direction = oldPivot - newPivot;
-            Debug.DrawLine(oldPivot, newPivot, Color.red, 5.0f);
+            Direction = oldPosition - newPosition;
+            Debug.DrawLine(oldPosition, newPosition, Color.red, 5.0f);
         }
     }
 }
