@@ -61,7 +61,7 @@ namespace Gameplay
             yield break;
         }
 
-        void PutTile(int playerTiles, List<Vector2Int> possiblePlayerTiles)
+        void PutTile(int playerTileCount, List<Vector2Int> possiblePlayerTiles)
         {
             GameData.AIPlayerCoefs botCoefs;
             switch (difficulty)
@@ -97,7 +97,7 @@ namespace Gameplay
             foreach (var tile in possibleTiles)
             {
                 float possibilityIPut = PossibilityOfAIPutTile(tile, possiblePlayerTiles);
-                float possibilityTheyCantPut = PossibilityOfPlayerCantPutTile(tile, possiblePlayerTiles, playerTiles);
+                float possibilityTheyCantPut = PossibilityOfPlayerCantPutTile(tile, possiblePlayerTiles, playerTileCount);
                 float points = 0f;
 
                 // Divided by 12, the pip total of the highest tile 6|6, so this term ranges from 0
@@ -119,7 +119,7 @@ namespace Gameplay
                         if (tile.y == side) { points += botCoefs.playerDrewTile / 2; }
                     }
                 }
-                if (WinChanceIfBlock(possiblePlayerTiles, playerTiles) > 0.5f)
+                if (WinChanceIfBlock(possiblePlayerTiles, playerTileCount) > 0.5f)
                 {
                     points += botCoefs.winIfBlock * possibilityTheyCantPut * (1 - possibilityIPut);
                 }
@@ -188,7 +188,7 @@ namespace Gameplay
             return possible == 0 ? 0f : nextPossible / possible;
         }
 
-        float PossibilityOfPlayerCantPutTile(Vector2Int tile, List<Vector2Int> possiblePlayerTiles, int playerTiles)
+        float PossibilityOfPlayerCantPutTile(Vector2Int tile, List<Vector2Int> possiblePlayerTiles, int playerTileCount)
         {
             int possibleOfTile = 0;
             float possibleOfTiles = 0f;
@@ -203,17 +203,17 @@ namespace Gameplay
                     {
                         possibleOfTile += 1;
                         // This sum is calculated but not returned.
-                        possibleOfTiles += (float)playerTiles / possiblePlayerTiles.Count;
+                        possibleOfTiles += (float)playerTileCount / possiblePlayerTiles.Count;
                     }
                 }
-                // Chance that all playerTiles tiles miss this side, e.g. 3 of 12 matching with 2
+                // Chance that all playerTileCount tiles miss this side, e.g. 3 of 12 matching with 2
                 // tiles gives (0.75)^2 = 0.5625; sides multiply as if independent.
-                possibilityOfPlayerUselessDraws *= Mathf.Pow(1f - (float)possibleOfTile / possiblePlayerTiles.Count, playerTiles);
+                possibilityOfPlayerUselessDraws *= Mathf.Pow(1f - (float)possibleOfTile / possiblePlayerTiles.Count, playerTileCount);
             }
             return possibilityOfPlayerUselessDraws;
         }
 
-        float WinChanceIfBlock(List<Vector2Int> possiblePlayerTiles, int playerTiles)
+        float WinChanceIfBlock(List<Vector2Int> possiblePlayerTiles, int playerTileCount)
         {
             int sumOfPlayerTiles = 0;
             foreach (var tile in possiblePlayerTiles)
@@ -223,10 +223,10 @@ namespace Gameplay
             }
             // Average pip total per tile in the pool times the opponent's tile count estimates the
             // pips in the opponent's hand.
-            float avreageValuePlayer = (float)(sumOfPlayerTiles * playerTiles) / possiblePlayerTiles.Count;
+            float estimatedPlayerPips = (float)(sumOfPlayerTiles * playerTileCount) / possiblePlayerTiles.Count;
             // Share of the estimated pips held by the opponent; above 0.5 means the opponent would
             // hold more if the game blocked.
-            return avreageValuePlayer / (avreageValuePlayer + SumOfTilesValue);
+            return estimatedPlayerPips / (estimatedPlayerPips + SumOfTilesValue);
         }
 
         List<int> GetAvailableSidesAfterPutTile(Vector2Int tile, List<int> availableSides)
