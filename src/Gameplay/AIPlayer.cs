@@ -36,7 +36,7 @@ namespace Gameplay
             this.difficulty = difficulty;            
         }
 
-        public void AnyPlayedDrewTile(Player player)
+        public void AnyPlayerDrewTile(Player player)
         {
             if (player != this) 
             { 

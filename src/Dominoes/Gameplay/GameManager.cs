@@ -146,10 +146,10 @@ namespace Dominoes.Gameplay
             GameSettings = settings;
 
             if (AiPlayer != null)
-                onAnyPlayerDrewTile -= AiPlayer.AnyPlayedDrewTile;
+                onAnyPlayerDrewTile -= AiPlayer.AnyPlayerDrewTile;
             HumanPlayer = new Player();
             AiPlayer = new AIPlayer(board, deck, settings.Difficulty);
-            onAnyPlayerDrewTile += AiPlayer.AnyPlayedDrewTile;
+            onAnyPlayerDrewTile += AiPlayer.AnyPlayerDrewTile;
             Players.Clear();
             Players.Add(HumanPlayer);
             Players.Add(AiPlayer);
