@@ -45,12 +45,12 @@ namespace Dominoes.Gameplay
         /// </summary>
         public Vector2Int DrawDouble()
         {
-            int random = 0;
+            int doubleValue = 0;
             while (true)
             {
-                random = Random.Range(0, 7);
+                doubleValue = Random.Range(0, 7);
 
-                if (tiles.Exists(tile => tile.x == random && tile.y == random))
+                if (tiles.Exists(tile => tile.x == doubleValue && tile.y == doubleValue))
                     break;
                 if (tiles.Exists(tile => tile.x == tile.y))
                     continue;
@@ -58,22 +58,22 @@ namespace Dominoes.Gameplay
                 break;
             }
 
-            Vector2Int t = tiles.Find(tile => tile.x == random && tile.y == random);
-            tiles.Remove(t);
-            return t;
+            Vector2Int drawn = tiles.Find(tile => tile.x == doubleValue && tile.y == doubleValue);
+            tiles.Remove(drawn);
+            return drawn;
         }
 
         public Vector2Int Draw()
         {
             // Precondition: the deck is not empty, otherwise indexing throws.
-            int ran = Random.Range(0, tiles.Count);
-            Vector2Int t = tiles[ran];
-            tiles.RemoveAt(ran);
+            int index = Random.Range(0, tiles.Count);
+            Vector2Int drawn = tiles[index];
+            tiles.RemoveAt(index);
 
             // Only Draw refreshes the counter; DrawDouble and Remove leave it unchanged.
             tileAmountInDeckText.text = tiles.Count.ToString();
 
-            return t;
+            return drawn;
         }
 
         public void Remove(Vector2Int tile)
