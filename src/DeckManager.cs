@@ -158,7 +158,7 @@ public class DeckManager : MonoBehaviour
         OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
     }
 
-    private void OnOrientationChange(bool obj)
+    private void OnOrientationChange(bool isPortrait)
     {
         // An open pile is snapped to the new screen centre with no animation.
         if (IsOpened)

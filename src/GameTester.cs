@@ -47,7 +47,7 @@ public class GameTester : MonoBehaviour
         GameManager.Instance.onAnyPlayerDrewTile += OnAnyPlayerDrawTile;
     }
 
-    private void OnAnyPlayerDrawTile(Gameplay.Player obj)
+    private void OnAnyPlayerDrawTile(Gameplay.Player player)
     {
         deckTilesAmount.text = "Tile In Deck: " + deck.Tiles.Count;
     }

@@ -28,7 +28,7 @@ public class ToggleOnOrientationChange : MonoBehaviour
         OrientationManager.Instance.onOrientationChange -= OnOrientationChange;
     }
 
-    private void OnOrientationChange(bool obj)
+    private void OnOrientationChange(bool isPortrait)
     {
         CheckOrientatoin();
     }

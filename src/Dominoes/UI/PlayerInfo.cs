@@ -143,7 +143,7 @@ namespace Dominoes.UI
         /// <summary>
         /// Re-points this panel's player's start anchor, unless it is that player's turn.
         /// </summary>
-        private void OnOrientationChange(bool obj)
+        private void OnOrientationChange(bool isPortrait)
         {
             List<Player> players = GameManager.Instance.Players;
 
