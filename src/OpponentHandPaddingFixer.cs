@@ -31,10 +31,10 @@ public class OpponentHandPaddingFixer : MonoBehaviour
         // first tile height divided by this.
         initialTileHeight = 200;
 		
-		GameManager.Instance.AiPlayer.tilesChanged += OnAddNewTile;
+		GameManager.Instance.AiPlayer.tilesChanged += OnTilesChanged;
     }
 
-    void OnAddNewTile(int amount)
+    void OnTilesChanged(int tileCount)
     {
         // Up to seven tiles keep the initial layout. Example: tile height 150 gives scale 0.75, so
         // padding 200 becomes 150, but never below minTopPadding.
