@@ -18,7 +18,7 @@ public class ToggleOnOrientationChange : MonoBehaviour
         {
             // Without checkOnstart the object keeps its scene state until the first orientation
             // change.
-            CheckOrientatoin();
+            CheckOrientation();
         }
         
     }
@@ -30,10 +30,10 @@ public class ToggleOnOrientationChange : MonoBehaviour
 
     private void OnOrientationChange(bool isPortrait)
     {
-        CheckOrientatoin();
+        CheckOrientation();
     }
 
-    private void CheckOrientatoin()
+    private void CheckOrientation()
     {
         // Active only while the current orientation matches mode.
         gameObject.SetActive(mode == Mode.Portrait ? oManager.IsPortrait : !oManager.IsPortrait);

@@ -26,7 +26,7 @@ namespace Dominoes.Gameplay
             hand = gameManager.hand;
             board = gameManager.board;
             hand.onTileSelected += HighlightTile;
-            hand.onTileDeselected += PuTileOnBoard;
+            hand.onTileDeselected += PutTileOnBoard;
             hand.onClicked += OnTileClicked;
         }
 
@@ -81,7 +81,7 @@ namespace Dominoes.Gameplay
         /*
          * Method that handles putting a tile on the board when deselecting it
          */
-        private void PuTileOnBoard(Interactable interactable)
+        private void PutTileOnBoard(Interactable interactable)
         {
             // Disabled before the zone check; the Hand branch turns tiles back on, the Board
             // branch leaves them off.

@@ -30,7 +30,7 @@ namespace Dominoes.UI
         /// <summary>
         /// Stores the refrence of the recTransorm.
         /// </summary>
-        RectTransform recTransoform = new RectTransform();
+        RectTransform rectTransform = new RectTransform();
 
         #region Monobehaviour Callbacks
         /// <summary>
@@ -43,7 +43,7 @@ namespace Dominoes.UI
             // The default position is captured before any banner offset is applied, so every later
             // update offsets from the same base.
             defaultAnchoredPos = GetComponent<RectTransform>().anchoredPosition;
-            recTransoform = GetComponent<RectTransform>();
+            rectTransform = GetComponent<RectTransform>();
             currentOrientation = Screen.orientation;
             UpdateBanner();
             
@@ -101,7 +101,7 @@ namespace Dominoes.UI
             
             // In landscape the ratio stays zero, so the rect returns to its default position
             // whatever the banner height.
-            recTransoform.anchoredPosition = defaultAnchoredPos + Vector2.up * ratio * BannerDisplayer.CurrentBannerHeight;
+            rectTransform.anchoredPosition = defaultAnchoredPos + Vector2.up * ratio * BannerDisplayer.CurrentBannerHeight;
         }
     }
 }
