@@ -104,10 +104,10 @@ public class TileRevealer : MonoBehaviour
 
     private Tile InitTile(Vector2Int tileVector)
     {
-        var tileGO = Instantiate(GameData.Instance.tilePrefab, tilesParent);
-        tileGO.Init(tileVector);
-        tileGO.Effect3D.SetActive(false);
-        return tileGO;
+        var tile = Instantiate(GameData.Instance.tilePrefab, tilesParent);
+        tile.Init(tileVector);
+        tile.Effect3D.SetActive(false);
+        return tile;
     }
 
     public void TestTileRevealer()
