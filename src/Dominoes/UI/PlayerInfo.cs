@@ -43,7 +43,7 @@ namespace Dominoes.UI
             this.player = player;
 
             player.tilesChanged += SetTilesCount;
-            player.UpdateTotalPoints += OnUpdateTotalPointsUpdate;
+            player.UpdateTotalPoints += OnUpdateTotalPoints;
             player.nameUpdated += (playerName) =>
             {
                 name.text = playerName;
@@ -122,7 +122,7 @@ namespace Dominoes.UI
         /// Animates from the number currently shown to the new total over half a second; pointsText
         /// must hold a plain integer or int.Parse throws.
         /// </summary>
-        public void OnUpdateTotalPointsUpdate(Player player)
+        public void OnUpdateTotalPoints(Player player)
         {
             int currentPoints = int.Parse(pointsText.text);
 
