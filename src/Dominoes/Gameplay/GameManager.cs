@@ -156,7 +156,7 @@ namespace Dominoes.Gameplay
             openerIndex = 0;
 
             gameScreen.Init(Players);
-            gameScreen.SetGameModeTextes(settings);
+            gameScreen.SetGameModeTexts(settings);
             GameEventExposer.InvokeGameStarted();
             StartCoroutine(PlayRound());
         }

@@ -59,11 +59,10 @@ namespace Dominoes.UI
         /// Sets the game mode textes with the proper values according to the settings passed.
         /// </summary>
         /// <param name="settings">Settings with all needed game info.</param>
-        public void SetGameModeTextes(GameSettings settings)
+        public void SetGameModeTexts(GameSettings settings)
         {
             // The enum value indexes this array, so its order must match the GameMode enum.
-            string gameMode = gameModeStrings[(int)settings.GameMode].Data;
-            gameModeText.text = gameMode;
+            gameModeText.text = gameModeStrings[(int)settings.GameMode].Data;
             pointsModeText.text = string.Format(pointsModeTemplate.Data, 
         settings.MaxPoints);
         }
