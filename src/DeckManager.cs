@@ -42,7 +42,7 @@ public class DeckManager : MonoBehaviour
         if (IsOpened)
             return;
         OnDeckOpenCalled?.Invoke();
-        transform.gameObject.transform.DOMoveX(Screen.width / 2, animDuration).SetEase(openAnimEase)
+        transform.DOMoveX(Screen.width / 2, animDuration).SetEase(openAnimEase)
             .OnComplete(() =>
             {
                 // IsOpened flips only when the tween finishes, so a second open call during the
@@ -57,7 +57,7 @@ public class DeckManager : MonoBehaviour
         if (!IsOpened)
             return;
         OnDeckCloseCalled?.Invoke();
-        transform.gameObject.transform.DOMoveX(initialX, animDuration).SetEase(closeAnimEase).OnComplete(
+        transform.DOMoveX(initialX, animDuration).SetEase(closeAnimEase).OnComplete(
             () =>
             {
                 IsOpened = false;
