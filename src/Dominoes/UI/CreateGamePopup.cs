@@ -68,16 +68,16 @@ namespace Dominoes.UI
         /// Toggles array to be linked through the Toggle Expoer of the Editor.
         /// </summary>
         [SerializeField]
-        UnityEngine.UI.Toggle[] gameModeToggles = default;
+        Toggle[] gameModeToggles = default;
         /// <summary>
         /// Toggles array to be linked through the Toggle Exposer of the Editor.
         /// </summary>
         [SerializeField]
-        UnityEngine.UI.Toggle[] maxPointsToggles = default;
+        Toggle[] maxPointsToggles = default;
         /// <summary>
         /// Toggles array to be linked through the Toggle Exposer of the Editor.
         /// </summary>
         [SerializeField]
-        UnityEngine.UI.Toggle[] difficultyToggles = default;
+        Toggle[] difficultyToggles = default;
     }
 }
