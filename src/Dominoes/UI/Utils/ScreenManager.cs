@@ -59,7 +59,7 @@ namespace Dominoes.UI.Utils
         {
             // Any landscape side maps to LANDSCAPE; every other value, including upside-down
             // portrait, maps to PORTRAIT.
-            if (lastScreenOrientation == ScreenOrientation.LandscapeRight || lastScreenOrientation == ScreenOrientation.LandscapeLeft || lastScreenOrientation == ScreenOrientation.LandscapeRight) //Landscape (both sides)
+            if (lastScreenOrientation == ScreenOrientation.LandscapeRight || lastScreenOrientation == ScreenOrientation.LandscapeLeft) //Landscape (both sides)
             {
                 currentOrientation = Orientation.LANDSCAPE;
             }
