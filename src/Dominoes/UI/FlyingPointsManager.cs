@@ -178,7 +178,7 @@ namespace Dominoes.UI
             {
                 // Rounds half to even: 12 becomes 10, 13 becomes 15, and 12.5 (not reachable with
                 // integers) would not occur.
-                roundRoundScoreValue();
+                RoundRoundScoreValue();
                 // The rounding tween is not waited on directly; the notification delay gives it
                 // time to finish before the text is read.
                 yield return notificationLogger.Log(new Notification("Rounding Score To Multiple of 5", delayAfterSumUp));
@@ -221,7 +221,7 @@ namespace Dominoes.UI
         /// Animates the text of the Round Score to the nearest multiple of 5.
         /// </summary>
         /// <returns>And updated tween with the rounds score.</returns>
-        private Tweener roundRoundScoreValue()
+        private Tweener RoundRoundScoreValue()
         {
             int oldValue = int.Parse(roundScoreText.text);
             // Example: 23 / 5 = 4.6, rounds to 5, giving 25; 22 gives 20.
