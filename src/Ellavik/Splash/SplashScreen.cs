@@ -5,6 +5,7 @@ using Ellavik.Analytics;
 using Ellavik.Interaction;
 using Ellavik.Interaction.PlayerPrefStorageSys;
 using Ellavik.Interaction.PlayerPrefStorageSys.DefaultsManagement;
+using Ellavik.Utils;
 using SELNOMEX.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -62,9 +63,9 @@ namespace Ellavik.Splash
                     }
                 }
 
-                return PlayerPrefs.GetInt("GDPR_accepted", 0) == 1;
+                return PlayerPrefs.GetInt(SharedConsts.GDPR_KEY, 0) == 1;
             }
-            set => PlayerPrefs.SetInt("GDPR_accepted", value ? 1 : 0);
+            set => PlayerPrefs.SetInt(SharedConsts.GDPR_KEY, value ? 1 : 0);
         }
 
         /// <summary>
