@@ -79,12 +79,10 @@ namespace Ellavik.Splash
             Analytics.Analytics.Plugin.SetGDPRConsent(true);
 
             // Additive load keeps this object alive so OnLoadScene can fade and destroy it.
-            Action action = delegate
+            TryShowUpdate(delegate
             {
                 SceneManager.LoadSceneAsync(GAMEPLAY_NAME, LoadSceneMode.Additive);
-            };
-
-            TryShowUpdate(action);
+            });
         }
 
         public void Initialize()
@@ -180,10 +178,10 @@ namespace Ellavik.Splash
                 // Counter 0 means show the popup now; after a dismissal it is 1 and climbs each
                 // launch until it reaches CheckFrequency. Example: frequency 3 shows, skips two
                 // launches, shows again.
-                var iCounter = PlayerPrefs.GetInt(updateSkippedKey);
-                if (iCounter > 0 && iCounter < versioner.CheckFrequency)
+                var skippedLaunches = PlayerPrefs.GetInt(updateSkippedKey);
+                if (skippedLaunches > 0 && skippedLaunches < versioner.CheckFrequency)
                 {
-                    PlayerPrefs.SetInt(updateSkippedKey, ++iCounter);
+                    PlayerPrefs.SetInt(updateSkippedKey, ++skippedLaunches);
                     completionCallback.Invoke();
                     return;
                 }
@@ -293,16 +291,15 @@ namespace Ellavik.Splash
         private string GetCountryCode()
         {
             // Android-only JNI call; returns "language_COUNTRY", such as "en_US".
-            using (var cls = new AndroidJavaClass("java.util.Locale"))
+            using (var localeClass = new AndroidJavaClass("java.util.Locale"))
             {
-                if (cls != null)
+                if (localeClass != null)
                 {
-                    using (var obj = cls.CallStatic<AndroidJavaObject>("getDefault"))
+                    using (var locale = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
                     {
-                        if (obj != null)
+                        if (locale != null)
                         {
-                            var country = obj.Call<string>("getLanguage") + "_" + obj.Call<string>("getCountry");
-                            return country;
+                            return locale.Call<string>("getLanguage") + "_" + locale.Call<string>("getCountry");
                         }
                         else
                         {
