@@ -9,7 +9,7 @@ namespace Ellavik.Utils
     {
         private const string COUNTRY_CODE_PKEY = "CountryCode";
         private const string UNKNOWN = "unknown";
-        private static volatile string countryCode = "unknown";
+        private static volatile string countryCode = UNKNOWN;
 
         public static string CountryCode
         {
@@ -40,15 +40,15 @@ namespace Ellavik.Utils
 
         private static string ReturnCountryCode()
         {
-            using (var androidJavaClass = new AndroidJavaClass("java.util.Locale"))
+            using (var localeClass = new AndroidJavaClass("java.util.Locale"))
             {
-                if (androidJavaClass != null)
+                if (localeClass != null)
                 {
-                    using (var getDefaultJO = androidJavaClass.CallStatic<AndroidJavaObject>("getDefault"))
+                    using (var locale = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
                     {
-                        if (getDefaultJO != null)
+                        if (locale != null)
                         {
-                            return getDefaultJO.Call<string>("getCountry");
+                            return locale.Call<string>("getCountry");
                         }
                     }
                 }
