@@ -8,12 +8,12 @@ namespace Ellavik.Interaction.BackButton
 		{
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				using (var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-				using (var playerObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				using (var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
 					// The activity is only moved to the background, not finished; other platforms do
 					// nothing.
-					playerObject.Call<bool>("moveTaskToBack", true);
+					activity.Call<bool>("moveTaskToBack", true);
 				}
 			}
 		}
