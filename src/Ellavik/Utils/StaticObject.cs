@@ -27,16 +27,16 @@ namespace Ellavik.Utils
             T[] objects = Resources.FindObjectsOfTypeAll<T>();
             if (objects.Length > 0)
             {
-                StaticObject<T>.instance = objects[0];
+                instance = objects[0];
                 if (initializationCallback != null)
                 {
-                    initializationCallback(StaticObject<T>.instance);
+                    initializationCallback(instance);
                 }
 
-                StaticObject<T>.get = () => StaticObject<T>.instance;
-                StaticObject<T>.getWithCallback = (Action<T> a) => StaticObject<T>.instance;
+                get = () => instance;
+                getWithCallback = (Action<T> a) => instance;
 
-                return StaticObject<T>.instance;
+                return instance;
             }
 
             Debug.LogError("No T found, returning null value");
