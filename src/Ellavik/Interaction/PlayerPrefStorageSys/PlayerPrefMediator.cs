@@ -45,8 +45,7 @@ namespace Ellavik.Interaction.PlayerPrefStorageSys
 
         protected void SaveBoolValue(bool value)
         {
-            var valToInt = value ? 1 : 0;
-            PlayerPrefs.SetInt(ppKey, valToInt);
+            PlayerPrefs.SetInt(ppKey, value ? 1 : 0);
             OnValueSaved.Invoke();
         }
 

@@ -18,20 +18,20 @@ namespace Ellavik.Interaction.PlayerPrefStorageSys.UI
 		{
 			toggleGroup = GetComponent<ToggleGroup>();
 			toggles.ForEach(t => t.onValueChanged.AddListener(OnValueChanged));
-			int intValue = LoadIntValue();
+			int loadedIndex = LoadIntValue();
 			// Checked before any toggle changes, because setting isOn fires OnValueChanged, which
 			// saves and so creates the key.
 			bool hasLoadedFirstTime = PlayerPrefs.HasKey(Key);
 			// -1 means no toggle is on, matching what FindIndex returns; any other value must be a
 			// valid index into toggles.
-			if (intValue == -1)
+			if (loadedIndex == -1)
 			{
 				toggleGroup.SetAllTogglesOff();
 			}
 			else
 			{
-				toggles[intValue].isOn = true;
-				toggleGroup.NotifyToggleOn(toggles[intValue]);
+				toggles[loadedIndex].isOn = true;
+				toggleGroup.NotifyToggleOn(toggles[loadedIndex]);
 			}
 			// On a first run, undo that save so no value is stored yet.
 			if (!hasLoadedFirstTime)
