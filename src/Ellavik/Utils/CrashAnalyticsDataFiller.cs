@@ -22,12 +22,11 @@ namespace Ellavik.Utils
             result.Add("Installer: " + Application.installerName);
             result.Add(string.Format("Sandbox: {0}", Application.sandboxType));
 
-            foreach (var data in getters)
+            foreach (var source in getters)
             {
                 // A getter that throws contributes its exception message instead of a value, cut
                 // to 256 characters.
-                string value = TryGetValue(data.Value);
-                result.Add($"{data.Key}: " + value);
+                result.Add($"{source.Key}: " + TryGetValue(source.Value));
             }
 
             return result;
@@ -48,11 +47,11 @@ namespace Ellavik.Utils
             getters.Add(label, getter);
         }
 
-        private static string TryGetValue(Func<string> getterValue)
+        private static string TryGetValue(Func<string> getter)
         {
             try
             {
-                return getterValue.Invoke();
+                return getter.Invoke();
             }
             catch (Exception ex)
             {
