@@ -36,7 +36,7 @@ namespace Ellavik.UUI.Colors
         /// <summary>
         /// Applies every key from the given scheme.
         /// </summary>
-        public abstract void UpdateColors(ColorBroker manager);
+        public abstract void UpdateColors(ColorBroker broker);
         /// <summary>
         /// Applies a single key change; callers have already filtered by GetKeys.
         /// </summary>

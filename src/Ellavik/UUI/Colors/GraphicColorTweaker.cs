@@ -18,9 +18,9 @@ namespace Ellavik.UUI.Colors
         #endregion
         #region Method(s)
 
-        public override void UpdateColors(ColorBroker manager)
+        public override void UpdateColors(ColorBroker broker)
         {
-            SetColor(manager[key]);
+            SetColor(broker[key]);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Ellavik.UUI.Colors
 		/// <summary>
 		/// Reapplies every color this tweaker handles from the given broker.
 		/// </summary>
-		void UpdateColors(ColorBroker manager);
+		void UpdateColors(ColorBroker broker);
 		void UpdateColor(ColorKey key, Color color);
 		/// <summary>
 		/// Lists the color keys this tweaker reacts to.

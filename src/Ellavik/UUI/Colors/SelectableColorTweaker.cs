@@ -34,12 +34,12 @@ namespace Ellavik.UUI.Colors
             selectableColorBlock = TweakerTarget.colors;
         }
 
-        public override void UpdateColors(ColorBroker manager)
+        public override void UpdateColors(ColorBroker broker)
         {
-            selectableColorBlock.normalColor = manager[normalColor];
-            selectableColorBlock.highlightedColor = manager[highlightedColor];
-            selectableColorBlock.pressedColor = manager[pressedColor];
-            selectableColorBlock.disabledColor = manager[disabledColor];
+            selectableColorBlock.normalColor = broker[normalColor];
+            selectableColorBlock.highlightedColor = broker[highlightedColor];
+            selectableColorBlock.pressedColor = broker[pressedColor];
+            selectableColorBlock.disabledColor = broker[disabledColor];
             TweakerTarget.colors = selectableColorBlock;
         }
 
