@@ -21,19 +21,19 @@ namespace FennoVo.InGameNotificationSystem
         {
             // Reuses the first child, so the container needs at least one child with
             // LogNotificationDisplayer.
-            var newNotificationDisplayer = transform.GetChild(0).GetComponent<LogNotificationDisplayer>();
-            newNotificationDisplayer.Init(notification);
+            var displayer = transform.GetChild(0).GetComponent<LogNotificationDisplayer>();
+            displayer.Init(notification);
             // Moving it to the last sibling before the fade puts the newest entry at the end of
             // the list.
-            newNotificationDisplayer.Show().PrependCallback(() =>
-                    { newNotificationDisplayer.transform.SetSiblingIndex(transform.childCount - 1); })
-                .AppendInterval(newNotificationDisplayer.Notification.Duration).OnComplete(() =>
+            displayer.Show().PrependCallback(() =>
+                    { displayer.transform.SetSiblingIndex(transform.childCount - 1); })
+                .AppendInterval(displayer.Notification.Duration).OnComplete(() =>
                 {
-                    newNotificationDisplayer.Hide();
+                    displayer.Hide();
                 });
             // Waits for fade in, hold and fade out, so the caller resumes once the entry is
             // hidden.
-            yield return new WaitForSeconds(newNotificationDisplayer.GetTotalTime());
+            yield return new WaitForSeconds(displayer.GetTotalTime());
         }
 
         /**
