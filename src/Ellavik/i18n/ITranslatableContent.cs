@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Ellavik.i18n
 {
     /// <summary>
-    /// An interface that must be implemented by the TranslationsManager's target objects.
+    /// An interface that must be implemented by the TranslationManager's target objects.
     /// </summary>
     public interface ITranslatableContent 
     {
@@ -14,7 +14,7 @@ namespace Ellavik.i18n
         /// </summary>
         void UpdateTranslation (string key);
         /// <summary>
-        /// Check whether this object's value is up to date with the TranslationsManager.
+        /// Check whether this object's value is up to date with the TranslationManager.
         /// </summary>
         /// <param name="key"> The key. </param>
         /// <returns> True if up to date, false if not. </returns>
