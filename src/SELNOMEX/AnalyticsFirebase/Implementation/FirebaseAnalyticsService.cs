@@ -26,7 +26,7 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
         /// </summary>
         private bool IsServiceReady => firebase != null;
 
-        public string Name => "firebase";
+        public string Name => AnalyticsServiceName.FIREBASE;
 
         public FirebaseAnalyticsService()
         {
@@ -147,12 +147,11 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
             return parameters;
         }
 
-        private void LogParamCapReached(int eventCount)
+        private void LogParamCapReached(int paramCount)
         {
-            var logMessage = $"[{logPrefix}]" +
+            Debug.LogWarning($"[{logPrefix}]" +
                              $"Maximum event parameters capacity is reached. Max cap is set to: {FIREBASE_EVENT_PARAM_CAP}." +
-                             $"Event count in currently sent event: {eventCount}";
-            Debug.LogWarning(logMessage);
+                             $"Event count in currently sent event: {paramCount}");
         }
 
         /// <summary>
@@ -165,29 +164,28 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
             var keys = eventData.Keys.ToList();
             while (eventData.Count > FIREBASE_EVENT_PARAM_CAP)
             {
-                var randomKey = keys.Last();
-                if (CanBeRemoved(randomKey))
+                var lastKey = keys.Last();
+                if (CanBeRemoved(lastKey))
                 {
-                    eventData.Remove(randomKey);
+                    eventData.Remove(lastKey);
                 }
                 // A protected key is also dropped from the snapshot, so the next pass looks at the
                 // key before it.
-                keys.Remove(randomKey);
+                keys.Remove(lastKey);
             }
         }
 
         /// <summary>
-        /// These keys are always kept when trimming. "cents" matches
-        /// AnalyticsMonetizationEvent.CENTS_KEY.
+        /// These keys are always kept when trimming.
         /// </summary>
-        private static bool CanBeRemoved(string randomKey) 
+        private static bool CanBeRemoved(string key) 
         {
-            return randomKey != "st1"
-                   && randomKey != "st2"
-                   && randomKey != "st3"
-                   && randomKey != "value"
-                   && randomKey != "name"
-                   && randomKey != "cents";
+            return key != "st1"
+                   && key != "st2"
+                   && key != "st3"
+                   && key != "value"
+                   && key != "name"
+                   && key != AnalyticsMonetizationEvent.CENTS_KEY;
         }
         #endregion
 
