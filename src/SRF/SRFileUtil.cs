@@ -34,7 +34,7 @@ namespace SRF
             // Get sign
             string sign = (i < 0 ? "-" : "");
             // Specify the size of input
-            double readbleNum = (i < 0 ? -i : i);
+            double readable = (i < 0 ? -i : i);
             // From here on i is the absolute value; the sign is added back to the output.
             i = (i < 0 ? -i : i);
             // Determine the suffix and readable value
@@ -46,34 +46,34 @@ namespace SRF
                 // Each shift is 10 bits short of its unit, so the divide by 1024 below keeps a
                 // fraction. Example: 3 MB is 3145728, shifted by 10 gives 3072, and 3072 / 1024 =
                 // 3.
-                readbleNum = (double)(i >> 50);
+                readable = (i >> 50);
             }
             else if (i >= 0x4000000000000) // Petabyte
             {
                 suffix = "PB";
-                readbleNum = (double)(i >> 40);
+                readable = (i >> 40);
             }
             else if (i >= 0x10000000000) // Terabyte
             {
                 suffix = "TB";
-                readbleNum = (double)(i >> 30);
+                readable = (i >> 30);
             }
             else if (i >= 0x40000000) // Gigabyte
             {
                 suffix = "GB";
-                readbleNum = (double)(i >> 20);
+                readable = (i >> 20);
             }
             else if (i >= 0x100000) // Megabyte
             {
                 suffix = "MB";
-                readbleNum = (double)(i >> 10);
+                readable = (i >> 10);
             }
             else if (i >= 0x400) // Kilobyte
             {
                 suffix = "KB";
                 // KB needs no shift; the divide below alone gives the fraction, so 1536 becomes
                 // 1.5 KB.
-                readbleNum = (double)i;
+                readable = i;
             }
             else
             {
@@ -81,9 +81,9 @@ namespace SRF
                 return i.ToString(sign + "0 B"); // Byte
             }
             // Divide by 1024 to get fractional value
-            readbleNum = (readbleNum / 1024);
+            readable = (readable / 1024);
             // Return formatted number with suffix
-            return sign + readbleNum.ToString("0.### ") + suffix;
+            return sign + readable.ToString("0.### ") + suffix;
         }
     }
 }

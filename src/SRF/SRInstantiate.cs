@@ -3,21 +3,21 @@ using UnityEngine;
 namespace SRF
 {
 	/// <summary>
-	/// Typed wrappers over Object.Instantiate; the clone has the prefab's type, so the casts hold.
+	/// Typed wrappers over Object.Instantiate; the clone has the prefab's type.
 	/// </summary>
 	public static class SRInstantiate {
 		public static T Instantiate<T>(T prefab) where T : Component {
-			return (T) Object.Instantiate(prefab);
+			return Object.Instantiate(prefab);
 		}
 
 		public static GameObject Instantiate(GameObject prefab)
 		{
-			return (GameObject) Object.Instantiate(prefab);
+			return Object.Instantiate(prefab);
 		}
 
 		public static T Instantiate<T>(T prefab, Vector3 position, Quaternion rotation) where T : Component
 		{
-            return (T)Object.Instantiate(prefab, position, rotation);
+            return Object.Instantiate(prefab, position, rotation);
 		}
 	}
 }
