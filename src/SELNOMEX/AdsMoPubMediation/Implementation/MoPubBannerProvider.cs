@@ -106,7 +106,7 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         protected override void LoadAdUnits()
         {
-            MoPubAndroid.LoadBannerPluginsForAdUnits(GetPlacements());
+            MoPubAndroid.LoadBannerPluginsForAdUnits(GetAdUnitIds());
         }
 
         #region Callbacks

@@ -83,7 +83,7 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
         /// <summary>
         /// Returns the ad unit ids of every configured placement of this provider's type.
         /// </summary>
-        protected string[] GetPlacements()
+        protected string[] GetAdUnitIds()
         {
             return config.AdPlacementData.Where(x => x.PlacementType == PlacementType).Select(data => data.AppId)
                 .ToArray();

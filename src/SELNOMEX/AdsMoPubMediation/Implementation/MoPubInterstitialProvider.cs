@@ -132,7 +132,7 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         protected override void LoadAdUnits()
         {
-            var adUnitIds = GetPlacements();
+            var adUnitIds = GetAdUnitIds();
             // Every ad unit starts as not loaded. It becomes true on load and false again once
             // shown or expired.
             loadedInterstitials = adUnitIds.ToDictionary(x => x, x => false);

@@ -137,7 +137,7 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         protected override void LoadAdUnits()
         {
-            MoPubAndroid.LoadRewardedVideoPluginsForAdUnits(GetPlacements());
+            MoPubAndroid.LoadRewardedVideoPluginsForAdUnits(GetAdUnitIds());
         }
 
         #region Callbacks
