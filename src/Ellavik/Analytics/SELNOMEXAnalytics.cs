@@ -33,8 +33,8 @@ namespace Ellavik.Analytics {
             // alone.
             if (parameters.ContainsKey(NAME_KEY)) {
                 HAnalytics.LogEvent(new SELNOMEX.Analytics.API.AnalyticsEvent(parameters[NAME_KEY].ToString()),
-                    "firebase",
-                    "apps_flyer");
+                    AnalyticsServiceName.FIREBASE,
+                    AnalyticsServiceName.APPS_FLYER);
             }
 		}
 
