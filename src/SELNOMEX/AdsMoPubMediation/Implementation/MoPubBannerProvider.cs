@@ -46,14 +46,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public bool Show(BannerPosition position = BannerPosition.BottomCenter)
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            return ShowBanner(data, position);
+            return ShowBanner(config.GetPlacementData(PlacementType), position);
         }
 
         public bool Show(string placementId, BannerPosition position = BannerPosition.BottomCenter)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            return ShowBanner(data, position);
+            return ShowBanner(config.GetPlacementData(placementId), position);
         }
 
         private bool ShowBanner(AdPlacementData data, BannerPosition position)

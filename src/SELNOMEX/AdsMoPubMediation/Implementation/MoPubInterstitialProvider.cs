@@ -40,14 +40,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public bool Show()
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            return ShowInterstitial(data);
+            return ShowInterstitial(config.GetPlacementData(PlacementType));
         }
 
         public bool Show(string placementId)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            return ShowInterstitial(data);
+            return ShowInterstitial(config.GetPlacementData(placementId));
         }
 
         private bool ShowInterstitial(AdPlacementData data)
@@ -65,14 +63,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public bool IsReady()
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            return IsInterstitialReady(data);
+            return IsInterstitialReady(config.GetPlacementData(PlacementType));
         }
 
         public bool IsReady(string placementId)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            return IsInterstitialReady(data);
+            return IsInterstitialReady(config.GetPlacementData(placementId));
         }
 
         private bool IsInterstitialReady(AdPlacementData data)
@@ -85,14 +81,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public void Fetch()
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            FetchInterstitial(data);
+            FetchInterstitial(config.GetPlacementData(PlacementType));
         }
 
         public void Fetch(string placementId)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            FetchInterstitial(data);
+            FetchInterstitial(config.GetPlacementData(placementId));
         }
 
         private void FetchInterstitial(AdPlacementData data)

@@ -38,14 +38,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
         
         public bool Show()
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            return ShowRewarded(data);
+            return ShowRewarded(config.GetPlacementData(PlacementType));
         }
 
         public bool Show(string placementId)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            return ShowRewarded(data);
+            return ShowRewarded(config.GetPlacementData(placementId));
         }
 
         private bool ShowRewarded(AdPlacementData data)
@@ -64,14 +62,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public bool IsReady()
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            return IsRewardedReady(data);
+            return IsRewardedReady(config.GetPlacementData(PlacementType));
         }
 
         public bool IsReady(string placementId)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            return IsRewardedReady(data);
+            return IsRewardedReady(config.GetPlacementData(placementId));
         }
 
         private bool IsRewardedReady(AdPlacementData data)
@@ -84,14 +80,12 @@ namespace SELNOMEX.AdsMoPubMediation.Implementation
 
         public void Fetch()
         {
-            AdPlacementData data = config.GetPlacementData(PlacementType);
-            FetchRewarded(data);
+            FetchRewarded(config.GetPlacementData(PlacementType));
         }
 
         public void Fetch(string placementId)
         {
-            AdPlacementData data = config.GetPlacementData(placementId);
-            FetchRewarded(data);
+            FetchRewarded(config.GetPlacementData(placementId));
         }
 
         private void FetchRewarded(AdPlacementData data)
