@@ -33,10 +33,10 @@ namespace SRF
         {
             // Get sign
             string sign = (i < 0 ? "-" : "");
-            // Specify the size of input
-            double readable = (i < 0 ? -i : i);
             // From here on i is the absolute value; the sign is added back to the output.
             i = (i < 0 ? -i : i);
+            // Specify the size of input
+            double readable = i;
             // Determine the suffix and readable value
             string suffix;
             // Thresholds are powers of two from 2^60 down to 2^10.
