@@ -145,14 +145,9 @@ namespace Dominoes.UI
         /// </summary>
         private void OnOrientationChange(bool isPortrait)
         {
-            List<Player> players = GameManager.Instance.Players;
+            if (GameManager.Instance.Players.IndexOf(player) == GameManager.Instance.CurrentTurnPlayerIndex) return;
 
-            for (int i = 0; i < GameManager.Instance.Players.Count; i++)
-            {
-                if (i == GameManager.Instance.CurrentTurnPlayerIndex || players[i] != player) continue;
-
-                UpdateTileAnimStartPos(players[i]);
-            }
+            UpdateTileAnimStartPos(player);
         }
     }
 }
